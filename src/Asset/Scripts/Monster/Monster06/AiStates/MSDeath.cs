@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace Monster_Monster06
+{
+    public class DeathState : State.AiState
+    {
+        public Monster06 monster;
+        public void onDoIt(State.Entity ent)
+        {
+        }
+
+        public void onEnter(State.Entity ent)
+        {
+            monster.agent.enabled = false;
+            monster.animator.Play("Death");
+        }
+
+        public void onExit(State.Entity ent)
+        {
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Monster_Monster07
+{
+    public class FightState : State.AiState
+    {
+        public Monster07 monster;
+        public void onDoIt(State.Entity ent)
+        {
+            if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f - 0f)
+            {
+                monster.GotoNextState(monster.idleState);
+                return;
+            }
+
+            monster.FaceToTargetRotation(MonoSingleton<PlayerManager>.Instance.currentPlayer.transform.position,300);
+        }
+
+        public void onEnter(State.Entity ent)
+        {
+            monster.ResetAttackStates();
+            monster.attackTarget = MonoSingleton<PlayerManager>.Instance.currentPlayer.gameObject;
+            monster.animator.Play("Attack");
+            monster.animator.Update(0);
+        }
+
+        public void onExit(State.Entity ent)
+        {
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using State;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Monster_Monster07
+{
+    public class Monster07 : Monster
+    {
+        public IdleState idleState;
+        public MoveState moveState;
+        public FightState fightState;
+        public DeathState deathState;
+        public BeAttackState beAttackState;
+
+        [Space]
+        public Transform arrowAnchor;
+        public GameObject arrowPrefab;
+        public GameObject fireEffect;
+
+        /// <summary>
+        /// 在初始化的时候执行，用于Monster的初始化
+        /// </summary>
+        protected override void OnInit()
+        {
+            base.OnInit();
+            idleState = new IdleState { monster = this };
+            moveState = new MoveState { monster = this };
+            fightState = new FightState { monster = this };
+            deathState = new DeathState { monster = this };
+            beAttackState = new BeAttackState { monster = this };
+
+            GotoNextState(idleState);
+
+            endFrezzState = idleState;
+
+            beAttackAfterEvent += () =>
+            {
+                if (GetCurrentState() == fightState || GetCurrentState() == deathState || IsFrezz) return;
+                GotoNextState(beAttackState);
+            };
+        }
+        /// <summary>
+        /// 死亡的时候执行的内容
+        /// </summary>
+        protected override void OnDeath()
+        {
+            deathEvent?.Invoke();
+            GotoNextState(deathState);
+            MonoSingleton<MonsterManager>.Instance.OnMonsterDeath(gameObject);
+            //当场上还存在敌人的时候，则不进行游戏的结束
+            if (MonoSingleton<MonsterManager>.Instance.AliveEnemyCount == 0 && MonoSingleton<PlayerManager>.Instance.currentPlayer.blood > 0)
+            {
+                MonoSingleton<Game>.Instance.OnPlayerSucced();
+            }
+
+            //Monster销毁之前血量UI需要被销毁
+            if (hpUI)
+            {
+                Destroy(hpUI);
+            }
+
+            Dissolve();
+            deathAfterEvent?.Invoke();
+
+            if (shadowObj)
+            {
+                shadowObj.SetActive(false);
+            }
+        }
+        /// <summary>
+        /// 进行一次攻击
+        /// 需要注意Monster07的额外攻击效果
+        /// </summary>
+        protected override void Attack()
+        {
+            ResetAttackStates();
+            GameObject tmpArrow = Instantiate(arrowPrefab, arrowAnchor.position, arrowAnchor.rotation);
+
+            tmpArrow.GetComponent<Arrow>().SetTarget(MonoSingleton<PlayerManager>.Instance.currentPlayer.transform);
+            tmpArrow.GetComponent<Arrow>().attacker = new GeneralAttacker();
+            tmpArrow.GetComponent<Arrow>().attacker.InitFromActor(this);
+
+
+            if (fireEffect)
+            {
+                fireEffect.GetComponent<ParticleSystem>().Play();
+            }
+        }
+        /// <summary>
+        /// 在销毁的时候销毁对应的血量UI
+        /// </summary>
+        private void OnDestroy()
+        {
+            if (hpUI)
+            {
+                Destroy(hpUI);
+            }
+        }
+
+    }
+}

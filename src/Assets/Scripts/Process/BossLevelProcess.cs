@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class BossLevelProcess : BasicProcess
+{
+    private BossLevelCineatics levelCineatics;
+
+    private bool animated;
+
+    public override void OnPlayerSucced()
+    {
+        levelCineatics.PlayEndAnim(() =>
+        {
+            GameObject.Destroy(levelCineatics.gameObject);
+            MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.RebackBlood());
+
+            MonoSingleton<UIManager>.GetSingleton().ShowResultView(true, 3f, () =>
+            {
+                MonoSingleton<RedEnvelopeManager>.Instance.CheckPassLevel(MonoSingleton<LevelManager>.Instance.GetCurrentLevel() - 1);
+                MonoSingleton<Game>.Instance.dialogueTempData.ShowSuccessDialogue();
+            });
+            MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
+
+            MonoSingleton<Game>.Instance.ToNextLevel();
+        });
+    }
+
+    public override void OnPlayerArrivedPausePos()
+    {
+        //播放动画
+        if (!levelCineatics)
+        {
+            GameObject levelCinematicsObj = GameObject.Instantiate(Resources.Load<GameObject>("Cinematics/BossAnim"));
+            levelCinematicsObj.transform.position = MonoSingleton<LevelManager>.Instance.GetCurrenBlock().transform.position;
+            levelCineatics = levelCinematicsObj.GetComponent<BossLevelCineatics>();
+        }
+
+        if (!animated)
+        {
+            levelCineatics.StartAnim00(Action00);
+
+            animated = true;
+        }
+        else
+        {
+            Action00();
+        }
+    }
+
+    private void Action00()
+    {
+        MonoSingleton<MonsterManager>.Instance.SpawnMonsters(MonoSingleton<LevelManager>.Instance.GetCurrenBlock());
+
+        MonoSingleton<PlayerManager>.Instance.currentPlayer.BehavPattern = BehavPattern.Fight;
+        //停止血条恢复        
+        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.RebackBlood());
+
+        MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
+    }
+}

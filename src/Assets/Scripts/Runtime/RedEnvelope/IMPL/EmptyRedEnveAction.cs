@@ -1,0 +1,12 @@
+namespace RedEnv
+{
+    /// <summary>
+    /// 空红包动作
+    /// </summary>
+    public class EmptyRedEnveAction : RedEnveActionBase
+    {
+        public EmptyRedEnveAction()
+        {
+        }
+    }
+}

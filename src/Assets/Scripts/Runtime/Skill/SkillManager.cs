@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// 技能管理器
+/// </summary>
+public static class SkillManager
+{
+    public static long AddBuff(string buffClassName, Actor actor)
+    {
+        BuffBase buff = CreateObj<BuffBase>("Buffs." + buffClassName);
+        if (buff != null)
+        {
+            buff.buffID = buffClassName;
+            return actor.buffSystem.AddBuff(buff);
+        }
+        return 0;
+    }
+
+    /// <unity_summary>
+    /// 创建对象
+    /// </unity_summary>
+    public static T CreateObj<T>(string className) where T : class
+    {
+        Type type = Type.GetType(className);
+        if (type == null)
+        {
+            Debug.LogError("不存在的类型：" + className);
+            return default(T);
+        }
+        return Activator.CreateInstance(type) as T;
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using UnityEngine;
+[Serializable]
+public enum AudioType
+{
+    Audio01,
+    Audio02,
+    Audio03,
+    Audio04,
+    Audio05,
+    Audio06,
+    Audio07,
+    Audio08,
+    Audio09,
+    Audio10,
+    Audio11,
+    Audio12,
+    Audio13,
+    Audio14,
+    Audio15,
+    Audio16,
+    Audio17,
+    Audio18,
+    Audio19,
+    Audio20,
+    Audio21,
+    Audio22,
+    Audio23,
+    Audio24,
+    Audio25,
+    Audio26,
+    Audio27,
+    Audio28,
+    Audio29,
+    Audio30,
+}

@@ -1,0 +1,13 @@
+public enum BehavPattern
+{
+    None, /// <summary>
+    /// РзЛѓ
+    /// </summary>
+    Idle, /// <summary>
+          /// зпЯђЙЬЖЈЮЛжУЕу
+          /// </summary>
+    ToPausePos, /// <summary>
+                /// ГхЙЅ
+                /// </summary>
+    Fight
+}

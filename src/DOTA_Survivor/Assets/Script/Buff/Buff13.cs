@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Buffs
+{
+    public class Buff13 : BuffBase
+    {
+        long attackKey;
+        public override void OnEnter()
+        {
+            int moveValue = (int)(buffSystem.actor.actorAttribute.calculateAttribute.attack * 0.1f);
+            attackKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Attack, moveValue);
+        }
+
+        public override void OnExit()
+        {
+            buffSystem.actor.actorAttribute.RemoveAttr(AttrType.Attack, attackKey);
+        }
+
+        public override void OnUpdate()
+        {
+        }
+    }
+}

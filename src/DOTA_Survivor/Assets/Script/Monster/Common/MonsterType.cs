@@ -1,0 +1,14 @@
+/// <summary>
+/// avcЮяРэРраЭ
+/// </summary>
+public enum MonsterType
+{
+    /// <summary>
+    /// ЦеЭЈ
+    /// </summary>
+    Ordinary,
+    /// <summary>
+    /// Boss
+    /// </summary>
+    Boss,
+}
