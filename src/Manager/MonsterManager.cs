@@ -84,7 +84,7 @@ public class MonsterManager:MonoSingleton<MonsterManager>
         RedEnvelopeManager.Instance.RealTimeRedEnvelope(monster);
     }
     //获取离某位置最近的怪物物体以及它距离
-    public (GameObject,float) GetNearstMonster(Vector3 referPos)
+    public (GameObject monster,float distance) GetNearstMonster(Vector3 referPos)
     {
         if(monsters.Count==0)
         {

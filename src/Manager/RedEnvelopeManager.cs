@@ -238,7 +238,10 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
 
     public void GetManyRedEnvelope(Vector3 position, int count)
     {
-        
+        for (int i = 0; i < count; i++)
+        {
+            MonoSingleton<HintManager>.GetSingleton().ShowFlyRedHint(GartaLioCallback.instance.getKillReward(), position + Vector3.right * (i - count / 2));
+        }
     }
     #endregion
 

@@ -274,6 +274,7 @@ public class GartaLioCallback : MonoBehaviour
                 break;
             case "withdraw_redot":
                 Debug.LogError($"提现按钮红点回调=>{aciton}");
+                withdrawRedDo?.Invoke(IsShowRedPoint());
                 break;
         }
     }

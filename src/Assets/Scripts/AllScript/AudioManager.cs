@@ -311,7 +311,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         }
     }
 
-    public void SetVolume(AudioType type, float volume, bool isResur)
+    public void SetVolume(AudioType type, float volume, bool isResur = true)
     {
         foreach (Transform musicTransform in transform)
         {

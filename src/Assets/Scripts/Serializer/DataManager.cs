@@ -63,7 +63,7 @@ public class DataManager : MonoSingleton<DataManager>
             level = 0,
             timer = 0
         });
-        userData.audioData = new AudioData()
+        userData.audioData = new Data.AudioData()
         {
             isMusic = true,
             isSfx = true,

@@ -1,4 +1,3 @@
-using Actors.AI;
 using UnityEngine;
 
 public class Monster : Actor

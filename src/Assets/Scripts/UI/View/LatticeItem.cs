@@ -102,7 +102,7 @@ public class LatticeItem : MonoBehaviour
     /// <summary>
     /// 记录格子数据
     /// </summary>
-    public void SetGridDic(int index, CurrencyItem item, bool isUpdateGrid) {
+    public void SetGridDic(int index, CurrencyItem item, bool isUpdateGrid = true) {
         m_GridDic[m_GridList[index]] = item;
         m_GridTempDic[m_GridList[index]] = item;
         if (isUpdateGrid) {

@@ -1,4 +1,3 @@
-using Pool;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

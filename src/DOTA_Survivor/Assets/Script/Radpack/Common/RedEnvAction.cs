@@ -9,14 +9,3 @@ public enum RedEnvType
     /// </summary>
     BigLevel,
 }
-public enum RedEnveActionType
-{
-    /// <summary>
-    /// ПеЕФ
-    /// </summary>
-    Empty,
-    /// <summary>
-    /// ЪЧЕєТфКьАќ
-    /// </summary>
-    Drop,
-}

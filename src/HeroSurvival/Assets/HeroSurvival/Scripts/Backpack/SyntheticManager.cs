@@ -190,7 +190,7 @@ public class SyntheticManager : MonoSingleton<SyntheticManager>
     /// <param name="currencyPackIndex00"></param>
     /// <param name="currencyPackIndex01"></param>
     /// <returns></returns>
-    public (bool,bool, string,int) SynthticCurrencyWithInfo(int currencyPackIndex00, int currencyPackIndex01)
+    public (bool isValid,bool getBox, string equipStr,int) SynthticCurrencyWithInfo(int currencyPackIndex00, int currencyPackIndex01)
     {
         bool re = false;
         bool isUpgrad = false;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Jyx2;
 using System.Collections;
 using UnityEngine.Events;
 using UnityEngine.AI;

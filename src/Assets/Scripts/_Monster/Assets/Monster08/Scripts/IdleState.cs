@@ -1,7 +1,7 @@
 using Cinemachine;
 using UnityEngine;
 using Monster_Monster08;
-using static State;
+using State;
 
 namespace Monster_Monster08 {
     /// <summary>

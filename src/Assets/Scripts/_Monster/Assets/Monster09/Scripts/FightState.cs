@@ -2,7 +2,7 @@ using Cinemachine;
 using UnityEngine;
 using Monster_Monster09;
 using UnityEngine.UI;
-using static State;
+using State;
 
 namespace Monster_Monster09 {
     /// <summary>

@@ -1,6 +1,6 @@
 using Monster_Monster10;
 using UnityEngine;
-using static State;
+using State;
 using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using UnityEngine.UI;

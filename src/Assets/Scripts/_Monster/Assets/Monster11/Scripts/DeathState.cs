@@ -1,6 +1,6 @@
 using Cinemachine;
 using UnityEngine;
-using static State;
+using State;
 using Monster_Monster11;
 
 namespace Monster_Monster11 {

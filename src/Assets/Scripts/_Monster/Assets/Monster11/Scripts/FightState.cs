@@ -2,7 +2,7 @@ using Cinemachine;
 using UnityEngine;
 using Monster_Monster11;
 using UnityEngine.UI;
-using static State;
+using State;
 
 namespace Monster_Monster11 {
     /// <summary>

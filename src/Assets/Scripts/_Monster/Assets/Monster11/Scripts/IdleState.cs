@@ -1,7 +1,7 @@
 using Cinemachine;
 using UnityEngine;
 using Monster_Monster11;
-using static State;
+using State;
 
 namespace Monster_Monster11 {
     /// <summary>

@@ -1,7 +1,7 @@
 using Cinemachine;
 using UnityEngine;
 using Monster_Monster12;
-using static State;
+using State;
 
 namespace Monster_Monster12 {
     /// <summary>

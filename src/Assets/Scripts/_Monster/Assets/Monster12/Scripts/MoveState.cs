@@ -2,7 +2,7 @@ using Cinemachine;
 using UnityEngine;
 using Monster_Monster12;
 using Monster_Monster07;
-using static State;
+using State;
 
 namespace Monster_Monster12 {
     /// <summary>

@@ -1,0 +1,7 @@
+namespace Data
+{
+    public class EquipData
+    {
+        public int level;
+    }
+}

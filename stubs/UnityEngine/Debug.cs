@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Debug and UnityEngine.Gizmos (Unity engine is not available here): each log call
+// writes one line to Console.Out (read at call time, so tests may Console.SetOut); drawing calls do nothing.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+        public static bool developerConsoleVisible { get; set; }
+
+        static string Text(object message)
+        {
+            string s = message == null ? "Null" : (message is Object o && !o ? "null" : message.ToString());
+            return (s ?? "").Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n");
+        }
+        static void Write(string prefix, object message) => Console.Out.WriteLine(prefix + Text(message));
+
+        public static void Log(object message) => Write("", message);
+        public static void Log(object message, Object context) => Write("", message);
+        public static void LogWarning(object message) => Write("[Warning] ", message);
+        public static void LogWarning(object message, Object context) => Write("[Warning] ", message);
+        public static void LogError(object message) => Write("[Error] ", message);
+        public static void LogError(object message, Object context) => Write("[Error] ", message);
+        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
+        public static void LogWarningFormat(string format, params object[] args) => Write("[Warning] ", string.Format(format, args));
+        public static void LogErrorFormat(string format, params object[] args) => Write("[Error] ", string.Format(format, args));
+        public static void LogException(Exception exception) => Engine.LogException(exception);
+        public static void LogException(Exception exception, Object context) => Engine.LogException(exception);
+        public static void Assert(bool condition) { if (!condition) Write("[Assert] ", "Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) Write("[Assert] ", message); }
+
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
+        public static void Break() { }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawRay(Vector3 from, Vector3 direction) { }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.UI.Shadow / Outline (Unity UI is not available here): mesh effects that draw
+// nothing here; the game only switches them on and off (a dragged pack shows its outline).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class BaseMeshEffect : UIBehaviour { }
+
+    public class Shadow : BaseMeshEffect
+    {
+        public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
+        public Vector2 effectDistance = new Vector2(1f, -1f);
+        public bool useGraphicAlpha = true;
+    }
+
+    public class Outline : Shadow { }
+}

@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.UI.Slider (Unity UI is not available here): value kept within [minValue, maxValue]
+// (rounded when wholeNumbers), onValueChanged raised whenever the value really changes.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
+        [SerializeField] private float m_MinValue = 0f;
+        [SerializeField] private float m_MaxValue = 1f;
+        [SerializeField] private bool m_WholeNumbers;
+        [SerializeField] private float m_Value;
+        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public Image fillRect;
+
+        public SliderEvent onValueChanged
+        {
+            get { return m_OnValueChanged ?? (m_OnValueChanged = new SliderEvent()); }
+            set { m_OnValueChanged = value; }
+        }
+
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
+
+        public virtual float value
+        {
+            get { return m_Value; }
+            set { Set(value, true); }
+        }
+
+        public float normalizedValue
+        {
+            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); }
+            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        }
+
+        public void SetValueWithoutNotify(float input) { Set(input, false); }
+
+        private void Set(float input, bool notify)
+        {
+            float lo = Math.Min(m_MinValue, m_MaxValue), hi = Math.Max(m_MinValue, m_MaxValue);
+            float v = Math.Clamp(input, lo, hi);
+            if (m_WholeNumbers) v = (float)Math.Round(v);
+            if (v == m_Value) return;
+            m_Value = v;
+            if (notify) onValueChanged.Invoke(v);
+        }
+    }
+}
