@@ -56,7 +56,7 @@ public static class Prefabs
         for (int i = 0; i < count; i++)
         {
             var r = Child(model, "Mesh" + i).AddComponent<SkinnedMeshRenderer>();
-            r.material = new Material(Shader.Find("Standard"));
+            r.material = new Material(Shader.Find("Standard")) { name = model.name + "Mat" + i };
             list[i] = r;
         }
         return list;
@@ -256,8 +256,11 @@ public static class Prefabs
         // The box opening clip: at its end its event shows the rewards (UIPrefabEvent.ShowPropBox).
         var propBox = NewTemplate("PropBoxIcon");
         propBox.AddComponent<Image>();
-        var boxAnim = Anim(propBox, ("Open", 1f));
-        boxAnim.AddEvent("Open", 1f, "ShowPropBox");
+        var boxAnim = propBox.AddComponent<Animator>();
+        boxAnim.SetStateLength("Open", 1f, false);
+        boxAnim.AddEvent("Open", 0.99f, "ShowPropBox");
+        boxAnim.updateMode = AnimatorUpdateMode.UnscaledTime;   // it plays while SelectBoxView pauses the game
+        boxAnim.Play("Open");                                  // its default state
         propBox.AddComponent<UIPrefabEvent>();
         Register("UIPrefab/PropBoxIcon", propBox);
 

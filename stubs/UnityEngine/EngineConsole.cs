@@ -4,8 +4,8 @@
 //   click NAME       invoke onClick of the first Button (hierarchy order) whose GameObject is named NAME, or
 //                    whose hierarchy path ends with NAME when NAME is a path A/B/C ("/A/B" = from a root),
 //                    and that is active in the hierarchy, enabled and interactable. No frame is run.
-//   drag NAME NAME2  on the first active object NAME (or its nearest parent with drag handlers): OnBeginDrag at
-//                    its own position, OnDrag at NAME2's position, OnEndDrag there. No frame is run.
+//   drag NAME NAME2  on the first active object NAME (or its nearest parent with drag handlers; else the topmost
+//                    one standing at NAME's position, as a press there): OnBeginDrag at its own position, OnDrag at NAME2's position, OnEndDrag there. No frame is run.
 //   key CODE         Input.Press(KeyCode.CODE), then ONE frame (Engine.Step) runs, so that the key is seen by
 //                    GetKeyDown in that frame and its effect shows right after the command.
 //   show NAME        print NAME's active subtree, two spaces per depth: name, and "text" if it has a Text.
@@ -126,6 +126,11 @@ namespace UnityEngine
             GameObject handlerGo = go;
             while (handlerGo != null && !HasDragHandler(handlerGo))
                 handlerGo = handlerGo.transform.parent == null ? null : handlerGo.transform.parent.gameObject;
+            // NAME handles no drag (a grid cell): press where it stands, on the topmost object that does.
+            if (handlerGo == null)
+                foreach (var other in SceneObjects())
+                    if (other.activeInHierarchy && HasDragHandler(other)
+                        && Vector3.Distance(other.transform.position, go.transform.position) < 1f) handlerGo = other;
             if (handlerGo == null) { Say("no drag handler on " + name); return; }
 
             Vector3 from = go.transform.position, target = to.transform.position;
