@@ -119,7 +119,7 @@ namespace UnityEngine
         public void Update(float deltaTime) => Advance(deltaTime);
 
         internal override bool EngineTicks => true;
-        internal override void EngineTick(float dt) => Advance(dt);
+        internal override void EngineTick(float dt) => Advance(updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : dt);
 
         void Advance(float dt)
         {

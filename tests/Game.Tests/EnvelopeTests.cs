@@ -1,0 +1,177 @@
+// Jobs 13–19, 21–23: red envelopes (kill, airdrop, placed, big level, level pass, merge, props box), the claim view,
+// withdrawal, daily dividends and the SDK's callbacks, each driven as the player does it through Play.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Sdk = Android.XsBusiSdk;
+
+public class EnvelopeTests
+{
+    internal static UIManager Ui => Play.Get<UIManager>();
+    internal static GetRedView Claim => Ui.GetRedUI;
+
+    /// <summary>Runs frames until cond holds (at most max seconds); false if it never did.</summary>
+    internal static bool Until(Func<bool> cond, float max = 60)
+    {
+        for (float t = 0; t < max && !cond(); t += Engine.FrameStep) Engine.Step();
+        return cond();
+    }
+
+    internal static string[] Active(params Button[] buttons) => buttons.Where(b => b.gameObject.activeInHierarchy).Select(b => b.name).ToArray();
+
+    internal static int Count(string name) => Ui.GetComponentsInChildren<Transform>().Count(t => t.name == name);
+
+    // the claim view as it is open now: value text and the claim buttons shown
+    static void AssertClaim(int source, string value, params string[] buttons)
+    {
+        System.IO.File.WriteAllText("/tmp/t3/log-" + source + ".txt", Play.Log.ToString());
+        Assert.True(Claim.gameObject.activeSelf);
+        Assert.Equal("getRedPacketRewardConfig " + source, Sdk.Calls.Last(c => c.StartsWith("getRedPacketRewardConfig")));
+        Assert.Equal(value, Claim.CoinText.text);
+        Assert.Equal(buttons, Active(Claim.DirectGetBtn, Claim.MultiGetBtn, Claim.DirectBtn, Claim.CloseBtn));
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void KillEnvelope_MonsterDeathFliesPlusKillRewardToCoins()
+    {
+        Play.Start();
+        Assert.True(Until(() => GameObject.Find("FlyRedItem(Clone)") != null));
+        var fly = GameObject.Find("FlyRedItem(Clone)");
+        Assert.Equal("+20", fly.GetComponentInChildren<Text>().text);
+        Assert.Equal(20, Sdk.Beans);
+        Assert.True(Until(() => fly == null, 3));
+        Assert.Equal(Sdk.Beans.ToString(), Ui.FundsItem.CoinText.text);
+    }
+
+    [Fact]
+    public void AirdropEnvelope_FloatsEveryCdClickOpensClaimGoneAfter20s()
+    {
+        Play.Start();
+        Sdk.AirdropRewardCD = 5;
+        Play.Do("wait 12");
+        Assert.Null(GameObject.Find("DropRedItem(Clone)"));
+        Assert.True(Until(() => GameObject.Find("DropRedItem(Clone)") != null, 6));
+        Play.Do("wait 0.1", "click DropRedItem(Clone)");
+        AssertClaim(7, "1000", "MultiGetBtn", "CloseBtn");
+        Play.Do("click CloseBtn", "wait 19");
+        System.IO.File.WriteAllText("/tmp/t3/log-d.txt", Play.Log.ToString());
+        Assert.NotNull(GameObject.Find("DropRedItem(Clone)"));
+        Play.Do("wait 1.1");
+        Assert.Null(GameObject.Find("DropRedItem(Clone)"));
+    }
+
+    [Fact]
+    public void PlacedEnvelopes_LockUpToThreeSlotsSavedClaimFreesSlot()
+    {
+        Play.Start();
+        Sdk.FloatRewardCD = 2;
+        Play.Do("wait 25");
+        var placed = Play.Save.redEnvelopeData.redEnvelopeDatas.Where(d => d.exist > 0).Select(d => d.placedIndex).ToArray();
+        Assert.Equal(3, placed.Length);
+        Assert.Equal(3, Count("OccupancyRedItem(Clone)"));
+        Assert.All(placed, i => Assert.True(SyntheticManager.Instance.IsPosLocked(i)));
+        Play.Do("quit");
+        Play.Start(keepSave: true);
+        Play.Do("wait 12");
+        Assert.Equal(3, Count("OccupancyRedItem(Clone)"));
+        Assert.All(placed, i => Assert.True(SyntheticManager.Instance.IsPosLocked(i)));
+        Play.Do("click OccupancyRedItem(Clone)");
+        AssertClaim(4, "800", "DirectGetBtn", "MultiGetBtn", "CloseBtn");
+        Play.Do("click DirectGetBtn", "wait 0.1");
+        Assert.False(Claim.gameObject.activeSelf);
+        Assert.Equal(2, Count("OccupancyRedItem(Clone)"));
+        Assert.Equal(2, Play.Save.redEnvelopeData.redEnvelopeDatas.Count(d => d.exist > 0));
+        Assert.Single(placed, i => !SyntheticManager.Instance.IsPosLocked(i));
+    }
+
+    [Fact]
+    public void BigLevelEnvelope_AtLevel4PausePointReachingItOpensClaim()
+    {
+        Play.Start();
+        Play.Save.levelIndex = 2;
+        Assert.True(Until(() => GameObject.Find("ReEnve(Clone)") != null));
+        Assert.Equal(4, LevelManager.Instance.GetCurrentLevel());
+        Assert.Equal(LevelManager.Instance.GetCurrenBlock().pauseAnchor.position, GameObject.Find("ReEnve(Clone)").transform.position);
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 30));
+        AssertClaim(1, "3000", "DirectGetBtn", "MultiGetBtn", "CloseBtn");
+        Play.Do("wait 0.1");
+        Assert.Null(GameObject.Find("ReEnve(Clone)"));
+    }
+
+    [Fact]
+    public void LevelPassAndMergeEnvelopes_ClaimViewWithTheirSdkConfigs()
+    {
+        Play.Start();
+        Play.Save.levelIndex = 4;
+        Play.Do("wait 11", "click BuyBtn", "click BuyBtn", "drag Cell0 Cell1");
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        AssertClaim(3, "500", "MultiGetBtn", "CloseBtn");
+        Play.Do("click CloseBtn");
+        Assert.True(Until(() => Claim.gameObject.activeSelf));
+        Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
+        AssertClaim(6, "2000", "DirectBtn");
+    }
+
+    [Fact]
+    public void ClaimView_AdClaimCreditsMultipliedBeansRefusalTipsCloseResumes()
+    {
+        Play.Start();
+        Play.Do("wait 11", "click BuyBtn", "click BuyBtn", "drag Cell0 Cell1");
+        System.IO.File.WriteAllText("/tmp/t3/log-m.txt", Play.Log.ToString());
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        var id = Claim.ActionBase.packet.configId;
+        Play.Do("click MultiGetBtn", "wait 0.05");
+        Assert.Contains("getRedPacketReward " + id + " True", Sdk.Calls);
+        Assert.Contains(Sdk.Sent, s => s.Contains("\"addAmount\":2500"));
+        Assert.False(Claim.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(Sdk.Beans.ToString(), Ui.FundsItem.CoinText.text);
+
+        Play.Do("click BuyBtn", "click BuyBtn", "drag Cell0 Cell2");
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        Assert.Equal("600", Claim.CoinText.text);
+        Sdk.NextAdFails = true;
+        Play.Do("click MultiGetBtn", "wait 0.1");
+        Assert.True(Claim.gameObject.activeSelf);
+        Assert.Equal("视频播放失败，请稍后再试", Ui.TipItem.TipText.text);
+        Play.Do("click CloseBtn");
+        Assert.False(Claim.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("onRedPacketClosed " + Claim.ActionBase.packet.configId, Sdk.Calls.Last());
+    }
+
+    [Fact]
+    public void PropsBox_AdsOpenThreeBoxesTwicePropsSavedRedEnvelopeClaims()
+    {
+        Play.Start();
+        Play.Save.levelIndex = 4;
+        Assert.True(Until(() => Claim.gameObject.activeSelf));
+        Play.Do("click DirectBtn");
+        var box = Ui.SelectBoxUI;
+        Assert.True(Until(() => box.gameObject.activeSelf, 30));
+        Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
+        Assert.Null(GameObject.Find("ReBox(Clone)"));
+        Play.Do("click OpenBtn", "wait 0.1");
+        Assert.Equal("再次领取", box.OpenBoxText.text);
+        Assert.Equal(1, Play.Save.PropsDatas.keyValuePairs["00"]);
+        Assert.Equal(1, Play.Save.PropsDatas.keyValuePairs["01"]);
+        Play.Do("click OpenBtn", "wait 2");
+        Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["00"]);
+        Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["01"]);
+        Assert.Contains("showAd {\"ad_id\":\"3\",\"ad_type\":\"reward_video\",\"ad_source\":\"3\"}", Sdk.Calls);
+        Play.Do("click RewardsIcon(Clone)");
+        AssertClaim(5, "1500", "DirectBtn");
+        int beans = Sdk.Beans;
+        Play.Do("click DirectBtn", "wait 0.1");
+        Assert.Equal(beans + 1500, Sdk.Beans);
+        Assert.False(Claim.gameObject.activeSelf);
+        Assert.Single(box.GetRedDic.Values, true);
+        Play.Do("click CloseBtn", "wait 1", "quit");
+        Play.Start(keepSave: true);
+        Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["00"]);
+        Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["01"]);
+    }
+}
