@@ -54,7 +54,7 @@ public class EnvelopeTests
         Play.Do("wait 12");
         Assert.Null(GameObject.Find("DropRedItem(Clone)"));
         Assert.True(Until(() => GameObject.Find("DropRedItem(Clone)") != null, 6));
-        Play.Do("wait 0.1", "click DropRedItem(Clone)");
+        Play.Do("wait 0.1", "click DropRedItem(Clone)", "wait 0.1");
         AssertClaim(7, "1000", "MultiGetBtn", "CloseBtn");
         Play.Do("click CloseBtn", "wait 19");
         System.IO.File.WriteAllText("/tmp/t3/log-d.txt", Play.Log.ToString());
@@ -78,7 +78,7 @@ public class EnvelopeTests
         Play.Do("wait 12");
         Assert.Equal(3, Count("OccupancyRedItem(Clone)"));
         Assert.All(placed, i => Assert.True(SyntheticManager.Instance.IsPosLocked(i)));
-        Play.Do("click OccupancyRedItem(Clone)");
+        Play.Do("click OccupancyRedItem(Clone)", "wait 0.1");
         AssertClaim(4, "800", "DirectGetBtn", "MultiGetBtn", "CloseBtn");
         Play.Do("click DirectGetBtn", "wait 0.1");
         Assert.False(Claim.gameObject.activeSelf);
@@ -96,6 +96,7 @@ public class EnvelopeTests
         Assert.Equal(4, LevelManager.Instance.GetCurrentLevel());
         Assert.Equal(LevelManager.Instance.GetCurrenBlock().pauseAnchor.position, GameObject.Find("ReEnve(Clone)").transform.position);
         Assert.True(Until(() => Claim.gameObject.activeSelf, 30));
+        Play.Do("wait 0.1");
         AssertClaim(1, "3000", "DirectGetBtn", "MultiGetBtn", "CloseBtn");
         Play.Do("wait 0.1");
         Assert.Null(GameObject.Find("ReEnve(Clone)"));
@@ -106,11 +107,13 @@ public class EnvelopeTests
     {
         Play.Start();
         Play.Save.levelIndex = 4;
-        Play.Do("wait 11", "click BuyBtn", "click BuyBtn", "drag Cell0 Cell1");
+        Play.Do("wait 11", "click BuyBtn", "wait 1", "click BuyBtn", "wait 1", "drag Cell0 Cell1");
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        Play.Do("wait 0.1");
         AssertClaim(3, "500", "MultiGetBtn", "CloseBtn");
         Play.Do("click CloseBtn");
         Assert.True(Until(() => Claim.gameObject.activeSelf));
+        Play.Do("wait 0.1");
         Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
         AssertClaim(6, "2000", "DirectBtn");
     }
@@ -119,9 +122,10 @@ public class EnvelopeTests
     public void ClaimView_AdClaimCreditsMultipliedBeansRefusalTipsCloseResumes()
     {
         Play.Start();
-        Play.Do("wait 11", "click BuyBtn", "click BuyBtn", "drag Cell0 Cell1");
+        Play.Do("wait 11", "click BuyBtn", "wait 1", "click BuyBtn", "wait 1", "drag Cell0 Cell1");
         System.IO.File.WriteAllText("/tmp/t3/log-m.txt", Play.Log.ToString());
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        Play.Do("wait 0.1");
         var id = Claim.ActionBase.packet.configId;
         Play.Do("click MultiGetBtn", "wait 0.05");
         Assert.Contains("getRedPacketReward " + id + " True", Sdk.Calls);
@@ -130,8 +134,9 @@ public class EnvelopeTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(Sdk.Beans.ToString(), Ui.FundsItem.CoinText.text);
 
-        Play.Do("click BuyBtn", "click BuyBtn", "drag Cell0 Cell2");
+        Play.Do("click BuyBtn", "wait 1", "click BuyBtn", "wait 1", "drag Cell0 Cell2");
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        Play.Do("wait 0.1");
         Assert.Equal("600", Claim.CoinText.text);
         Sdk.NextAdFails = true;
         Play.Do("click MultiGetBtn", "wait 0.1");
@@ -149,9 +154,11 @@ public class EnvelopeTests
         Play.Start();
         Play.Save.levelIndex = 4;
         Assert.True(Until(() => Claim.gameObject.activeSelf));
+        Play.Do("wait 0.1");
         Play.Do("click DirectBtn");
         var box = Ui.SelectBoxUI;
         Assert.True(Until(() => box.gameObject.activeSelf, 30));
+        Play.Do("wait 0.1");
         Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
         Assert.Null(GameObject.Find("ReBox(Clone)"));
         Play.Do("click OpenBtn", "wait 0.1");
@@ -162,7 +169,7 @@ public class EnvelopeTests
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["00"]);
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["01"]);
         Assert.Contains("showAd {\"ad_id\":\"3\",\"ad_type\":\"reward_video\",\"ad_source\":\"3\"}", Sdk.Calls);
-        Play.Do("click RewardsIcon(Clone)");
+        Play.Do("click RewardsIcon(Clone)", "wait 0.1");
         AssertClaim(5, "1500", "DirectBtn");
         int beans = Sdk.Beans;
         Play.Do("click DirectBtn", "wait 0.1");

@@ -8,8 +8,8 @@ public class T3Scratch
     public void Probe()
     {
         Play.Start();
-        Play.Do("wait 12");
-        var names = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "CloseBtn" && t.gameObject.activeInHierarchy).Select(t => { var p = t; var s = ""; while (p != null) { s = p.name + "/" + s; p = p.parent; } return s; });
-        System.IO.File.WriteAllText("/tmp/t3/probe.txt", string.Join("\n", names));
+        Play.Save.levelIndex = 4;
+        Play.Do("wait 60", "show Canvas");
+        System.IO.File.WriteAllText("/tmp/t3/probe.txt", Play.Log.ToString());
     }
 }
