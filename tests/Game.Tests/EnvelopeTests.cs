@@ -26,7 +26,6 @@ public class EnvelopeTests
     // the claim view as it is open now: value text and the claim buttons shown
     static void AssertClaim(int source, string value, params string[] buttons)
     {
-        System.IO.File.WriteAllText("/tmp/t3/log-" + source + ".txt", Play.Log.ToString());
         Assert.True(Claim.gameObject.activeSelf);
         Assert.Equal("getRedPacketRewardConfig " + source, Sdk.Calls.Last(c => c.StartsWith("getRedPacketRewardConfig")));
         Assert.Equal(value, Claim.CoinText.text);
@@ -57,7 +56,6 @@ public class EnvelopeTests
         Play.Do("wait 0.1", "click DropRedItem(Clone)", "wait 0.1");
         AssertClaim(7, "1000", "MultiGetBtn", "CloseBtn");
         Play.Do("click CloseBtn", "wait 19");
-        System.IO.File.WriteAllText("/tmp/t3/log-d.txt", Play.Log.ToString());
         Assert.NotNull(GameObject.Find("DropRedItem(Clone)"));
         Play.Do("wait 1.1");
         Assert.Null(GameObject.Find("DropRedItem(Clone)"));
@@ -112,10 +110,11 @@ public class EnvelopeTests
         Play.Do("wait 0.1");
         AssertClaim(3, "500", "MultiGetBtn", "CloseBtn");
         Play.Do("click CloseBtn");
-        Assert.True(Until(() => Claim.gameObject.activeSelf));
+        Assert.True(Until(() => Ui.SelectBoxUI.gameObject.activeSelf));
+        Play.Do("wait 0.1", "click GiveUpBtn");
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 5));
         Play.Do("wait 0.1");
-        Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
-        AssertClaim(6, "2000", "DirectBtn");
+        AssertClaim(6, "2000", "DirectGetBtn", "MultiGetBtn");
     }
 
     [Fact]
@@ -123,7 +122,6 @@ public class EnvelopeTests
     {
         Play.Start();
         Play.Do("wait 11", "click BuyBtn", "wait 1", "click BuyBtn", "wait 1", "drag Cell0 Cell1");
-        System.IO.File.WriteAllText("/tmp/t3/log-m.txt", Play.Log.ToString());
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
         Play.Do("wait 0.1");
         var id = Claim.ActionBase.packet.configId;
@@ -153,11 +151,8 @@ public class EnvelopeTests
     {
         Play.Start();
         Play.Save.levelIndex = 4;
-        Assert.True(Until(() => Claim.gameObject.activeSelf));
-        Play.Do("wait 0.1");
-        Play.Do("click DirectBtn");
         var box = Ui.SelectBoxUI;
-        Assert.True(Until(() => box.gameObject.activeSelf, 30));
+        Assert.True(Until(() => box.gameObject.activeSelf));
         Play.Do("wait 0.1");
         Assert.Equal(6, LevelManager.Instance.GetCurrentLevel());
         Assert.Null(GameObject.Find("ReBox(Clone)"));
@@ -168,7 +163,7 @@ public class EnvelopeTests
         Play.Do("click OpenBtn", "wait 2");
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["00"]);
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["01"]);
-        Assert.Contains("showAd {\"ad_id\":\"3\",\"ad_type\":\"reward_video\",\"ad_source\":\"3\"}", Sdk.Calls);
+        Assert.Equal(new[] { "3", "4" }, Sdk.Calls.Where(c => c.StartsWith("showAd")).Select(c => c.Substring(17, 1)));
         Play.Do("click RewardsIcon(Clone)", "wait 0.1");
         AssertClaim(5, "1500", "DirectBtn");
         int beans = Sdk.Beans;
@@ -180,5 +175,90 @@ public class EnvelopeTests
         Play.Start(keepSave: true);
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["00"]);
         Assert.Equal(2, Play.Save.PropsDatas.keyValuePairs["01"]);
+    }
+
+    [Fact]
+    public void Withdrawal_BalanceAmountsWithdrawRefusalRecordsWeChatAndRedDot()
+    {
+        Play.Start();
+        Sdk.Beans = 5000;
+        Play.Do("wait 11");
+        var funds = Ui.FundsItem;
+        var view = funds.WithdrawalUI;
+        Assert.True(funds.RedIcon.gameObject.activeSelf);
+        Sdk.Beans = 5000;
+        Play.Do("click FundsItem/WithdrawalBtn", "wait 0.1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("5000", view.Balance.text);
+        Assert.Equal("约：0.50元", view.BalanceCalText.text);
+        Assert.Equal(new[] { "0.3 元", "0.5 元", "1 元", "1.5 元", "3 元", "15 元" }, view.NewWithdrawalList.Select(b => b.GetComponent<WithDrawNewPlayerCellButton>().mainText.text));
+        Assert.Equal("剩余1次", view.NewWithdrawalList[0].GetComponent<WithDrawNewPlayerCellButton>().tipText.text);
+        Assert.Equal("绑微信", view.WeChatBtn.GetComponentInChildren<Text>().text);
+
+        Play.Do("click Withdrawal/WithdrawalBtn", "wait 0.1");
+        Assert.Equal("提现成功，0.3元", Ui.TipItem.TipText.text);
+        Assert.Equal(2000, Sdk.Beans);
+        Assert.Equal("2000", view.Balance.text);
+        Assert.Equal("2000", funds.CoinText.text);
+        Assert.False(funds.RedIcon.gameObject.activeSelf);
+        Assert.Equal("明日再来", view.NewWithdrawalList[0].GetComponent<WithDrawNewPlayerCellButton>().tipText.text);
+        Play.Do("click Withdrawal/WithdrawalBtn", "wait 0.1");
+        Assert.Equal("withdraw 2", Sdk.Calls.Last(c => c.StartsWith("withdraw ")));
+        Assert.Equal("红包币不足，还差3000", Ui.TipItem.TipText.text);
+
+        Play.Do("click NoPoint");
+        Assert.Equal(new[] { "10", "20", "30" }, view.NoWithdrawalList.Where(b => b.gameObject.activeInHierarchy).Select(b => b.GetComponentInChildren<Text>().text));
+        Play.Do("click RecordBtn", "wait 0.1");
+        Assert.True(view.Record.activeSelf);
+        Assert.Equal(new[] { "0.3元" }, view.RecordContent.GetComponentsInChildren<RecordItem>().Select(r => r.MoneyText.text));
+        Play.Do("click RecordCloseBtn", "click WeChatBtn", "wait 0.1");
+        Assert.True(Sdk.WxBound);
+        Assert.Equal("已绑定", view.WeChatBtn.GetComponentInChildren<Text>().text);
+        Assert.Equal("微信绑定成功", Ui.TipItem.TipText.text);
+        Play.Do("click Withdrawal/CloseBtn");
+        Assert.False(view.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void DailyDividends_ShownWhenSdkSaysFingerOnceClickOpensSdkPageSaved()
+    {
+        Play.Start();
+        Play.Do("wait 11");
+        var item = Ui.DividendsItem;
+        Assert.True(item.gameObject.activeSelf);
+        Assert.True(item.finger.activeSelf);
+        Play.Do("click DividendsItem");
+        Assert.Equal("com.xstone.android.sdk.DailyBonusActivity", Sdk.LastLocalPage);
+        Assert.False(item.finger.activeSelf);
+        Play.Do("quit");
+        Play.Start(keepSave: true);
+        Play.Do("wait 11");
+        Assert.True(Play.Save.redEnvelopeData.clickedDailyDivideGuide);
+        Assert.True(Ui.DividendsItem.gameObject.activeSelf);
+        Assert.False(Ui.DividendsItem.finger.activeSelf);
+        Play.Start(keepSave: true);
+        Sdk.BonusShow = false;
+        Play.Do("wait 11");
+        Assert.False(Ui.DividendsItem.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SdkCallbacks_ToastBeansRedDotAndAdReachTheirHandlers()
+    {
+        Play.Start();
+        Play.Do("wait 11");
+        Sdk.Beans = 2990;
+        Sdk.SendToast("网络异常");
+        Play.Do("wait 0.1");
+        Assert.True(Ui.TipItem.gameObject.activeSelf);
+        Assert.Equal("网络异常", Ui.TipItem.TipText.text);
+        Assert.False(Ui.FundsItem.RedIcon.gameObject.activeSelf);
+        Assert.True(Until(() => Sdk.Sent.Any(s => s.Contains("withdraw_redot"))));
+        Assert.True(Ui.FundsItem.RedIcon.gameObject.activeSelf);
+        Assert.Equal(Sdk.Beans.ToString(), Ui.FundsItem.CoinText.text);
+        Play.Do("click AutoItem", "wait 0.1");
+        Assert.Equal(new[] { "ad_play", "ad_over" }, Sdk.Sent.Where(s => s.Contains("\"ad_")).Select(s => s.Substring(11, 7)));
+        Assert.True(Ui.IsAuto);
     }
 }

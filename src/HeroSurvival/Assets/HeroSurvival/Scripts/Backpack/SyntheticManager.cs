@@ -247,7 +247,7 @@ public class SyntheticManager : MonoSingleton<SyntheticManager>
     /// <param name="currencyPackIndex01"></param>
     public bool ExchangeCurrencyPos(int currencyPackIndex00,int currencyPackIndex01)
     {
-        if(currencyPackIndex00==currencyPackIndex01)
+        if(currencyPackIndex00==currencyPackIndex01 || currencyPosLocks[currencyPackIndex00] || currencyPosLocks[currencyPackIndex01])
         {
             return false;
         }
