@@ -407,9 +407,13 @@ public static class Scene
     {
         var v = PanelView<SetView>(canvas, "SetUI");
         var p = Panel(v);
-        v.EffSelectBtn = Btn(p, "EffSelectBtn", "音效");
-        v.BgSelectBtn = Btn(p, "BgSelectBtn", "音乐");
+        v.EffSelectBtn = Btn(p, "EffSelectBtn", "音效", -300, 100);
+        v.BgSelectBtn = Btn(p, "BgSelectBtn", "音乐", -300, -100);
         Fill(v, p);
+        // Sliders 400 wide: `drag BgSlider BgSlider` sets 0.5, `drag BgSlider BgSelectBtn` (left of it) sets 0.
+        v.EffSlider.transform.localPosition = new Vector3(0, 100, 0);
+        v.BgSlider.transform.localPosition = new Vector3(0, -100, 0);
+        foreach (var s in new[] { v.EffSlider, v.BgSlider }) ((RectTransform)s.transform).sizeDelta = new Vector2(400, 20);
         // The sliders' inspector onValueChanged.
         v.EffSlider.onValueChanged.AddListener(_ => v.SetSfxVolume());
         v.BgSlider.onValueChanged.AddListener(_ => v.SetMusicVolume());

@@ -1,11 +1,13 @@
 // Stand-in for UnityEngine.UI.Slider (Unity UI is not available here): value kept within [minValue, maxValue]
-// (rounded when wholeNumbers), onValueChanged raised whenever the value really changes.
+// (rounded when wholeNumbers), onValueChanged raised whenever the value really changes; dragging it sets the
+// value from the pointer's x across the slider's width (its RectTransform's sizeDelta.x).
 using System;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
@@ -38,6 +40,14 @@ namespace UnityEngine.UI
         {
             get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            var rect = (RectTransform)transform;
+            if (!interactable || rect.sizeDelta.x <= 0f) return;
+            float left = transform.position.x - rect.sizeDelta.x * rect.pivot.x;
+            normalizedValue = Mathf.Clamp01((eventData.position.x - left) / rect.sizeDelta.x);
         }
 
         public void SetValueWithoutNotify(float input) { Set(input, false); }
