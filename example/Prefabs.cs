@@ -38,6 +38,9 @@ public static class Prefabs
         Register("RedEnPrefabs/ReBox", NewTemplate("ReBox"));
         Register("RedEnPrefabs/ReEnve", NewTemplate("ReEnve"));
         Register("BeHitNum/BeHitNumPre", BuildBeHitNum());
+        var heal = NewTemplate("huixue");   // Buff05's healing effect: it plays its ParticleSystem
+        heal.AddComponent<ParticleSystem>();
+        Register("Effects/Prefabs/huixue", heal);
     }
 
     // ------------------------------------------------------------------ actors
