@@ -8,6 +8,5 @@ namespace Cinemachine
     {
         public Transform Follow;
         public Transform LookAt;
-        public int Priority = 10;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's update loop (DG.Tweening; DOTween is not available here). Every live top-level
+// Stand-in for DOTween's update loop (DG.Tweening; DOTween is not available here). Every live
 // tween is advanced once per Engine frame from Engine.OnFrame (hooked on first use); Engine.OnReset kills
 // them all. A tween whose target object was destroyed stops silently.
 using System.Collections.Generic;
@@ -10,8 +10,6 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> tweens = new List<Tween>();
         private static bool hooked;
-
-        internal static IReadOnlyList<Tween> All { get { return tweens; } }
 
         internal static void Add(Tween t)
         {
@@ -31,7 +29,7 @@ namespace DG.Tweening
 
         internal static void Clear()
         {
-            foreach (var t in tweens.ToArray()) { t.active = false; t.playing = false; }
+            foreach (var t in tweens.ToArray()) t.active = false;
             tweens.Clear();
         }
 
@@ -41,9 +39,8 @@ namespace DG.Tweening
             float scaled = Time.deltaTime, unscaled = Time.unscaledDeltaTime;
             foreach (var t in tweens.ToArray())
             {
-                if (!t.active || t.parent != null) continue;
-                if (t.TargetGone()) { t.active = false; t.playing = false; tweens.Remove(t); continue; }
-                if (!t.playing) continue;
+                if (!t.active) continue;
+                if (t.TargetGone()) { t.active = false; tweens.Remove(t); continue; }
                 t.Advance(t.unscaled ? unscaled : scaled);
             }
         }

@@ -15,22 +15,10 @@ namespace UnityEngine
         public float normalizedTime => m_NormalizedTime;
         public float length => m_Length;
         public float speed => m_Speed;
-        public float speedMultiplier => 1f;
         public bool loop => m_Loop;
-        public int shortNameHash => Animator.StringToHash(m_Name ?? "");
-        public int fullPathHash => Animator.StringToHash("Base Layer." + (m_Name ?? ""));
-        public int nameHash => fullPathHash;
         public bool IsName(string name) => name == m_Name || name == "Base Layer." + m_Name;
-        public bool IsTag(string tag) => false;
     }
 
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
-    }
-
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
     public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
 
     public class Animator : Behaviour
@@ -47,13 +35,7 @@ namespace UnityEngine
         int m_PlayVersion;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
-        public bool isInitialized => true;
-        public int layerCount => 1;
-        public bool hasBoundPlayables => false;
         /// <summary>Stand-in: the current state's name.</summary>
         public string currentState => m_State;
 
@@ -94,26 +76,11 @@ namespace UnityEngine
         {
             if (m_Hashes.TryGetValue(stateNameHash, out var n)) Play(n, layer, normalizedTime);
         }
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f) => Play(stateName, layer, fixedTime / GetStateLength(stateName));
-        public void CrossFade(string stateName, float transitionDuration) => Play(stateName);
-        public void CrossFade(string stateName, float transitionDuration, int layer) => Play(stateName, layer);
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) => Play(stateName, layer, normalizedTime);
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer = -1, float fixedTime = 0f) => PlayInFixedTime(stateName, layer, fixedTime);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo
         {
             m_Name = m_State, m_NormalizedTime = m_Time, m_Length = GetStateLength(m_State), m_Speed = speed, m_Loop = !m_NoLoop.Contains(m_State),
         };
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-        public bool IsInTransition(int layerIndex) => false;
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
-            => new[] { new AnimatorClipInfo { clip = new AnimationClip { name = m_State, length = GetStateLength(m_State) }, weight = 1f } };
-        public int GetLayerIndex(string layerName) => 0;
-        public string GetLayerName(int layerIndex) => "Base Layer";
-        public float GetLayerWeight(int layerIndex) => 1f;
-        public void SetLayerWeight(int layerIndex, float weight) { }
-        public bool HasState(int layerIndex, int stateID) => m_Hashes.ContainsKey(stateID);
-        public void Rebind() { m_State = ""; m_Time = 0f; m_PlayVersion++; }
 
         /// <summary>Advances the current state by deltaTime (scaled by speed) and fires the events crossed; Update(0) only applies a Play.</summary>
         public void Update(float deltaTime) => Advance(deltaTime);
@@ -147,25 +114,11 @@ namespace UnityEngine
         }
 
         // ---- parameters ----
-        public void SetTrigger(string name) => m_Params[name] = true;
-        public void SetTrigger(int id) => SetTrigger(id.ToString());
-        public void ResetTrigger(string name) => m_Params[name] = false;
-        public void ResetTrigger(int id) => ResetTrigger(id.ToString());
-        public void SetBool(string name, bool value) => m_Params[name] = value;
-        public void SetBool(int id, bool value) => SetBool(id.ToString(), value);
-        public bool GetBool(string name) => m_Params.TryGetValue(name, out var v) && v is bool b && b;
-        public bool GetBool(int id) => GetBool(id.ToString());
         public void SetFloat(string name, float value) => m_Params[name] = value;
         public void SetFloat(string name, float value, float dampTime, float deltaTime) => m_Params[name] = value;
         public void SetFloat(int id, float value) => SetFloat(id.ToString(), value);
         public float GetFloat(string name) => m_Params.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public float GetFloat(int id) => GetFloat(id.ToString());
-        public void SetInteger(string name, int value) => m_Params[name] = value;
-        public void SetInteger(int id, int value) => SetInteger(id.ToString(), value);
-        public int GetInteger(string name) => m_Params.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public int GetInteger(int id) => GetInteger(id.ToString());
-        /// <summary>Stand-in: was this trigger set (and not reset)?</summary>
-        public bool GetTrigger(string name) => GetBool(name);
 
         public static int StringToHash(string name)
         {

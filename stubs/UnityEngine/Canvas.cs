@@ -9,14 +9,7 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
-        public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
         public bool overrideSorting { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public float scaleFactor { get; set; } = 1f;
-        public float planeDistance { get; set; } = 100f;
-        public bool pixelPerfect { get; set; }
-        public bool isRootCanvas => transform == null || transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public Canvas rootCanvas
         {
             get
@@ -26,7 +19,6 @@ namespace UnityEngine
                 return r;
             }
         }
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour
@@ -44,20 +36,6 @@ namespace UnityEngine
             worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect != null ? rect.position.z : 0f);
             return true;
         }
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            Vector3 p = rect != null ? rect.position : Vector3.zero;
-            localPoint = new Vector2(screenPoint.x - p.x, screenPoint.y - p.y);
-            return true;
-        }
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => new Vector2(worldPoint.x, worldPoint.y);
-        /// <summary>True when the point lies inside the rect's sizeDelta box around its world position.</summary>
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            if (rect is null) return false;
-            Vector3 p = rect.position;
-            return rect.rect.Contains(new Vector2(screenPoint.x - p.x, screenPoint.y - p.y));
-        }
     }
 }

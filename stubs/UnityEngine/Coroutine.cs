@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types (Unity engine is not available here): Coroutine, YieldInstruction,
-// WaitForSeconds (scaled time), WaitForSecondsRealtime, WaitUntil, WaitWhile, WaitForEndOfFrame,
+// WaitForSeconds (scaled time), WaitForSecondsRealtime and
 // CustomYieldInstruction. The engine loop (Engine.cs) resumes them; nested IEnumerators run inline.
 using System;
 using System.Collections;
@@ -14,9 +14,6 @@ namespace UnityEngine
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -44,23 +41,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Pred;
-        public WaitUntil(Func<bool> predicate) { m_Pred = predicate; }
-        public override bool keepWaiting => !m_Pred();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Pred;
-        public WaitWhile(Func<bool> predicate) { m_Pred = predicate; }
-        public override bool keepWaiting => m_Pred();
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
-        enum Wait { NextFrame, Seconds, Custom, EndOfFrame, Other }
+        enum Wait { NextFrame, Seconds, Custom, Other }
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;
@@ -69,7 +52,6 @@ namespace UnityEngine
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         Wait m_Wait;
         int m_YieldFrame;
-        bool m_YieldedAtEndOfFrame;
         double m_Until;
         CustomYieldInstruction m_Custom;
         Coroutine m_Other;
@@ -90,7 +72,6 @@ namespace UnityEngine
                 case Wait.NextFrame: return !endOfFrame && Engine.FrameCount > m_YieldFrame;
                 case Wait.Seconds: return !endOfFrame && Engine.FrameCount > m_YieldFrame && Time.s_Time + 1e-6 >= m_Until;
                 case Wait.Custom: return !endOfFrame && Engine.FrameCount > m_YieldFrame && !m_Custom.keepWaiting;
-                case Wait.EndOfFrame: return endOfFrame && (Engine.FrameCount > m_YieldFrame || !m_YieldedAtEndOfFrame);
                 case Wait.Other: return !endOfFrame && m_Other.m_Done;
             }
             return false;
@@ -119,13 +100,11 @@ namespace UnityEngine
                     continue;
                 }
                 m_YieldFrame = Engine.FrameCount;
-                m_YieldedAtEndOfFrame = Engine.s_InEndOfFrame;
                 switch (y)
                 {
                     case null: m_Wait = Wait.NextFrame; break;
                     case WaitForSeconds w: m_Wait = Wait.Seconds; m_Until = Time.s_Time + w.m_Seconds; break;
                     case CustomYieldInstruction c: m_Wait = Wait.Custom; m_Custom = c; c.OnYielded(); break;
-                    case WaitForEndOfFrame _: m_Wait = Wait.EndOfFrame; break;
                     case Coroutine co when !co.m_Done: m_Wait = Wait.Other; m_Other = co; break;
                     case Coroutine _: continue; // already finished: go on at once
                     default: m_Wait = Wait.NextFrame; break;

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild => true;
-        public static bool developerConsoleVisible { get; set; }
 
         static string Text(object message)
         {
@@ -22,19 +20,10 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => Write("[Warning] ", message);
         public static void LogError(object message) => Write("[Error] ", message);
         public static void LogError(object message, Object context) => Write("[Error] ", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write("[Warning] ", string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write("[Error] ", string.Format(format, args));
         public static void LogException(Exception exception) => Engine.LogException(exception);
         public static void LogException(Exception exception, Object context) => Engine.LogException(exception);
         public static void Assert(bool condition) { if (!condition) Write("[Assert] ", "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write("[Assert] ", message); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void Break() { }
     }
 
     public static class Gizmos
@@ -42,9 +31,5 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
     }
 }

@@ -230,7 +230,7 @@ namespace UnityEngine
 
         private static List<GameObject> SceneRoots()
         {
-            return new List<GameObject>(SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects());
+            return new List<GameObject>(Engine.GetSceneRoots());
         }
     }
 }

@@ -34,7 +34,6 @@ namespace UnityEngine
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public bool CompareTag(string t) => m_Tag == t;
 
@@ -110,7 +109,6 @@ namespace UnityEngine
             foreach (var c in m_Components) if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); GetComponents(l); return l.ToArray(); }
         public void GetComponents<T>(List<T> results)
         {
@@ -179,27 +177,6 @@ namespace UnityEngine
             foreach (var c in GetComponentsInChildren<Component>(includeInactive)) if (type.IsInstanceOfType(c)) l.Add(c);
             return l.ToArray();
         }
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                var r = t.m_GameObject.GetComponent<T>();
-                if (r != null) return r;
-            }
-            return default;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                foreach (var c in t.m_GameObject.m_Components) if (c is T x && !c.m_Destroyed) l.Add(x);
-            }
-            return l.ToArray();
-        }
 
         // ---- messages ----
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -211,23 +188,11 @@ namespace UnityEngine
             if (!Engine.DeliverMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver! ({name})");
         }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = Broadcast(this, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"BroadcastMessage {methodName} has no receiver! ({name})");
-        }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
         static bool Broadcast(GameObject go, string method, object p)
         {
             bool any = Engine.DeliverMessage(go, method, p);
             foreach (var ch in go.m_Transform.m_Children.ToArray()) any |= Broadcast(ch.m_GameObject, method, p);
             return any;
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent) any |= Engine.DeliverMessage(t.m_GameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessageUpwards {methodName} has no receiver! ({name})");
         }
 
         // ---- find ----
@@ -257,20 +222,6 @@ namespace UnityEngine
                 if (ok) return go;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in Engine.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy && go.IsInScene) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var go in Engine.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy && go.IsInScene) l.Add(go);
-            return l.ToArray();
         }
     }
 }

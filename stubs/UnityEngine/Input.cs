@@ -24,24 +24,8 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
         public static bool GetKey(KeyCode key) => s_Down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetKeyDown(string name) => Enum.TryParse<KeyCode>(name, true, out var k) && GetKeyDown(k);
         public static bool GetKey(string name) => Enum.TryParse<KeyCode>(name, true, out var k) && GetKey(k);
-        public static bool GetKeyUp(string name) => false;
-        public static bool anyKeyDown => s_Down.Count > 0;
-        public static bool anyKey => s_Down.Count > 0;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonUp(string name) => false;
-        public static float GetAxis(string name) => 0f;
-        public static float GetAxisRaw(string name) => 0f;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static Vector2 mouseScrollDelta => Vector2.zero;
-        public static int touchCount => 0;
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public enum KeyCode

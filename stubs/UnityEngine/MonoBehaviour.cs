@@ -15,8 +15,6 @@ namespace UnityEngine
         internal Action m_Update, m_LateUpdate, m_FixedUpdate;
         internal MessageMethods m_Methods;
 
-        public bool useGUILayout { get; set; } = true;
-
         internal MessageMethods Methods => m_Methods ??= MessageMethods.For(GetType());
 
         internal override void EngineAwake()
@@ -86,7 +84,6 @@ namespace UnityEngine
 
         // ---- Invoke (scaled time, by method name) ----
         public void Invoke(string methodName, float time) => StartInvoke(methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => StartInvoke(methodName, time, repeatRate);
         void StartInvoke(string methodName, float time, float repeat)
         {
             var mi = MessageMethods.Find(GetType(), methodName, 0);
@@ -103,12 +100,6 @@ namespace UnityEngine
                 if (repeat > 0f) yield return new WaitForSeconds(repeat); else yield return null;
             }
         }
-        public void CancelInvoke() { foreach (var co in m_Coroutines.ToArray()) if (co.m_MethodName != null && co.m_MethodName.StartsWith("__invoke__")) StopOne(co); }
-        public void CancelInvoke(string methodName) => StopCoroutine("__invoke__" + methodName);
-        public bool IsInvoking() { foreach (var co in m_Coroutines) if (!co.m_Done && co.m_MethodName != null && co.m_MethodName.StartsWith("__invoke__")) return true; return false; }
-        public bool IsInvoking(string methodName) { foreach (var co in m_Coroutines) if (!co.m_Done && co.m_MethodName == "__invoke__" + methodName) return true; return false; }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>Per-type cache of the message methods (stand-in internals).</summary>

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -15,8 +14,6 @@ namespace UnityEngine
         internal bool m_Destroyed;        // gone: compares equal to null
         internal bool m_BeingDestroyed;   // OnDisable/OnDestroy running (or destroy pending this frame for lifecycle purposes)
 
-        public HideFlags hideFlags { get; set; }
-
         public string name
         {
             get => GetNameInternal();
@@ -24,8 +21,6 @@ namespace UnityEngine
         }
         internal virtual string GetNameInternal() => m_Name;
         internal virtual void SetNameInternal(string value) { m_Name = value ?? ""; }
-
-        public int GetInstanceID() => m_InstanceId;
 
         public override string ToString() => (this ? name : "null") + " (" + GetType().FullName + ")";
 
@@ -65,11 +60,6 @@ namespace UnityEngine
         {
             if (IsNullish(obj)) return;
             Engine.ScheduleDestroy(obj, t);
-        }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-        {
-            if (IsNullish(obj)) return;
-            Engine.DestroyNow(obj);
         }
         public static void DontDestroyOnLoad(Object target) { }
 

@@ -80,8 +80,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
-        public static void DeleteAll() { Data.Clear(); Write(); }
         public static void Save() => Write();
     }
 }

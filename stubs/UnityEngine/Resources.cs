@@ -122,47 +122,5 @@ namespace UnityEngine
             }
             catch { return null; }
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var l = new List<T>();
-            foreach (var o in LoadAll(path, typeof(T))) l.Add((T)o);
-            return l.ToArray();
-        }
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type type)
-        {
-            path = Norm(path);
-            var l = new List<Object>();
-            foreach (var kv in s_Prefabs)
-            {
-                if (!(path.Length == 0 || kv.Key == path || kv.Key.StartsWith(path + "/")) || !kv.Value) continue;
-                if (type.IsAssignableFrom(typeof(GameObject))) l.Add(kv.Value);
-                else if (typeof(Component).IsAssignableFrom(type)) { var c = kv.Value.GetComponent(type); if (c is object) l.Add(c); }
-            }
-            string dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir) && (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(TextAsset)))
-            {
-                foreach (var f in Directory.GetFiles(dir))
-                {
-                    var rel = path.Length == 0 ? Path.GetFileNameWithoutExtension(f) : path + "/" + Path.GetFileNameWithoutExtension(f);
-                    var o = Load(rel, type);
-                    if (o is object) l.Add(o);
-                }
-            }
-            return l.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone => true;
-        public float progress => 1f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed { add { value?.Invoke(this); } remove { } }
     }
 }

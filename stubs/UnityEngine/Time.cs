@@ -27,18 +27,6 @@ namespace UnityEngine
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = value < 0f ? 0f : value; }
         public static float deltaTime => s_Delta;
         public static float unscaledDeltaTime => s_UnscaledDelta;
-        public static float smoothDeltaTime => s_Delta;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float time => (float)s_Time;
-        public static double timeAsDouble => s_Time;
-        public static float unscaledTime => (float)s_Unscaled;
-        public static double unscaledTimeAsDouble => s_Unscaled;
-        public static float fixedTime => (float)s_Time;
-        public static float timeSinceLevelLoad => (float)s_Time;
-        public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static double realtimeSinceStartupAsDouble => s_Unscaled;
-        public static int frameCount => Engine.FrameCount;
     }
 }

@@ -52,7 +52,6 @@ namespace UnityEngine
             hasChanged = true;
             if (gameObject.IsLive != wasLive) Engine.RefreshTree(gameObject);
         }
-        public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null, true); }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 
         public int GetSiblingIndex()
@@ -94,7 +93,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string n) => Find(n);
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
@@ -133,8 +131,6 @@ namespace UnityEngine
                 return s;
             }
         }
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-        public void SetLocalPositionAndRotation(Vector3 p, Quaternion r) { localPosition = p; localRotation = r; }
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
@@ -178,10 +174,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p) => p - position;
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => rotation * v;
-        public Vector3 InverseTransformVector(Vector3 v) => Quaternion.Inverse(rotation) * v;
     }
 
     public sealed class RectTransform : Transform
@@ -203,8 +195,6 @@ namespace UnityEngine
         }
         public Vector3 anchoredPosition3D { get => m_LocalPosition; set => localPosition = value; }
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-        public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-        public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
         public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
         public Vector2 offsetMin
         {

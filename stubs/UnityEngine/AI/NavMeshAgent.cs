@@ -6,8 +6,6 @@ using UnityEngine;
 
 namespace UnityEngine.AI
 {
-    public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
 
     public class NavMeshAgent : Behaviour
     {
@@ -16,31 +14,11 @@ namespace UnityEngine.AI
         Vector3 m_Velocity;
 
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
-        public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
-        public bool updateUpAxis { get; set; } = true;
-        public bool autoBraking { get; set; } = true;
-        public bool autoRepath { get; set; } = true;
-        public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float baseOffset { get; set; }
-        public int avoidancePriority { get; set; } = 50;
-        public int areaMask { get; set; } = -1;
-        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
-
-        public bool isOnNavMesh => isActiveAndEnabled;
-        public bool pathPending => false;
-        public bool hasPath => m_HasPath;
-        public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
-        public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
-        public Vector3 desiredVelocity => m_HasPath && !isStopped ? (m_Destination - transform.position).normalized * speed : Vector3.zero;
-        public Vector3 nextPosition { get => transform.position; set { if (updatePosition) transform.position = value; } }
-        public Vector3 steeringTarget => m_HasPath ? m_Destination : transform.position;
-        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
 
         public Vector3 destination
         {
@@ -59,11 +37,8 @@ namespace UnityEngine.AI
             m_HasPath = true;
             return true;
         }
-        public void ResetPath() { m_HasPath = false; m_Velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_HasPath = false; m_Velocity = Vector3.zero; return true; }
         public void Move(Vector3 offset) { transform.position += offset; }
         public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
 
         internal override bool EngineTicks => true;
         internal override void EngineOnDisable() { m_Velocity = Vector3.zero; m_HasPath = false; }
@@ -87,22 +62,5 @@ namespace UnityEngine.AI
                 if (flat.sqrMagnitude > 1e-8f) t.rotation = Quaternion.LookRotation(flat);
             }
         }
-    }
-
-    public static class NavMesh
-    {
-        public const int AllAreas = -1;
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            hit = new NavMeshHit { position = sourcePosition, hit = true };
-            return true;
-        }
-    }
-
-    public struct NavMeshHit
-    {
-        public Vector3 position { get; set; }
-        public bool hit { get; set; }
-        public float distance { get; set; }
     }
 }

@@ -4,6 +4,5 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public bool IsActive() { return isActiveAndEnabled; }
     }
 }

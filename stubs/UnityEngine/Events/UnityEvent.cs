@@ -30,10 +30,6 @@ namespace UnityEngine.Events
 
         private List<PersistentCall> persistent { get { return m_PersistentCalls ?? (m_PersistentCalls = new List<PersistentCall>()); } }
 
-        public int GetPersistentEventCount() { return persistent.Count; }
-        public string GetPersistentMethodName(int index) { return persistent[index].methodName; }
-        public Object GetPersistentTarget(int index) { return persistent[index].target; }
-
         // Stand-in hook, in place of wiring in the inspector: `call` must be a method of a UnityEngine.Object
         // (e.g. a component's public method), so that clones of the object call their own twin.
         protected void AddPersistent(Delegate call)
@@ -83,10 +79,6 @@ namespace UnityEngine.Events
 
         private List<Delegate> listeners { get { return calls ?? (calls = new List<Delegate>()); } }
 
-        public int GetListenerCount() { return listeners.Count; }
-
-        public void RemoveAllListeners() { listeners.Clear(); }
-
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
 
         protected void Remove(Delegate d)
@@ -103,8 +95,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
-        public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -116,9 +106,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-        public void AddPersistentListener(UnityAction<T0> call) { AddPersistent(call); }
-        public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -130,8 +117,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
-        public void AddPersistentListener(UnityAction<T0, T1> call) { AddPersistent(call); }
         public void Invoke(T0 arg0, T1 arg1)
         {
             InvokePersistent(new object[] { arg0, arg1 });

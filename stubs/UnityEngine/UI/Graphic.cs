@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
 
         [SerializeField] private Material m_Material;
 
@@ -19,12 +18,9 @@ namespace UnityEngine.UI
         }
 
         public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
-
-        public virtual void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 }

@@ -5,9 +5,6 @@ namespace UnityEngine.UI
     public class ScrollRect : UnityEngine.EventSystems.UIBehaviour
     {
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
 
         private Vector2 m_Normalized = new Vector2(0f, 1f);
 
@@ -28,7 +25,5 @@ namespace UnityEngine.UI
             get { return m_Normalized.y; }
             set { m_Normalized = new Vector2(m_Normalized.x, Mathf.Clamp01(value)); }
         }
-
-        public void StopMovement() { }
     }
 }

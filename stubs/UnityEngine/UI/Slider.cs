@@ -18,17 +18,11 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public Image fillRect;
-
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged ?? (m_OnValueChanged = new SliderEvent()); }
             set { m_OnValueChanged = value; }
         }
-
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
 
         public virtual float value
         {
@@ -49,8 +43,6 @@ namespace UnityEngine.UI
             float left = transform.position.x - rect.sizeDelta.x * rect.pivot.x;
             normalizedValue = Mathf.Clamp01((eventData.position.x - left) / rect.sizeDelta.x);
         }
-
-        public void SetValueWithoutNotify(float input) { Set(input, false); }
 
         private void Set(float input, bool notify)
         {

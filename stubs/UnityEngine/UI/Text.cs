@@ -11,7 +11,5 @@ namespace UnityEngine.UI
             get { return m_Text; }
             set { m_Text = value ?? ""; }
         }
-
-        public int fontSize = 14;
     }
 }

@@ -5,6 +5,5 @@ namespace UnityEngine.UIElements
 {
     public class VisualElement
     {
-        public string name;
     }
 }
