@@ -6,28 +6,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BattleTests;
 
 public class BattleRuleTests
 {
-    static Player Hero => Play.Get<PlayerManager>().currentPlayer;
-
-    static void Until(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += Engine.FrameStep) Engine.Step();
-        Assert.True(done(), "condition not reached in " + seconds + " s");
-    }
-
-    static void StartAtLevel(int level, int heroLevel = 1, int exp = 0)
-    {
-        Play.Start();
-        Play.Do("wait 10");
-        Play.Save.levelIndex = level - 1;
-        Play.Save.heroData.level = heroLevel;
-        Play.Save.heroData.exp = exp;
-        Play.Do("quit");
-        Play.Start(keepSave: true);
-    }
-
     static string HitNumber() => string.Concat(Play.Find("BeHitNumPre(Clone)")?.GetComponentsInChildren<Image>().Select(i => i.sprite.name) ?? new string[0]);
 
     [Fact]

@@ -12,9 +12,9 @@ public class BattleTests
 {
     static string[] Texts(Component c) => c.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
 
-    static Player Hero => Play.Get<PlayerManager>().currentPlayer;
+    internal static Player Hero => Play.Get<PlayerManager>().currentPlayer;
 
-    static void Until(Func<bool> done, float seconds = 60)
+    internal static void Until(Func<bool> done, float seconds = 60)
     {
         for (float t = 0; t < seconds && !done(); t += Engine.FrameStep) Engine.Step();
         Assert.True(done(), "condition not reached in " + seconds + " s");
@@ -25,7 +25,7 @@ public class BattleTests
     static int Count(string call) => Sdk.Calls.Count(c => c == call);
 
     // A save at the given level (1-based), then a restart on it.
-    static void StartAtLevel(int level, int heroLevel = 1, int exp = 0)
+    internal static void StartAtLevel(int level, int heroLevel = 1, int exp = 0)
     {
         Play.Start();
         Play.Do("wait 10");
