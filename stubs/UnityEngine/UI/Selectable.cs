@@ -13,25 +13,13 @@ namespace UnityEngine.UI
         public bool interactable = true;
 
         /// <summary>Interactable, and no enabled CanvasGroup above (up to one with ignoreParentGroups) says otherwise.</summary>
-        public bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                bool stop = false;
-                foreach (var g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) return false;
-                    if (g.ignoreParentGroups) stop = true;
-                }
-                if (stop) break;
-            }
-            return true;
-        }
+        public bool IsInteractable() => interactable && GroupsAllow(g => g.interactable);
 
         // Can a pointer reach it? Not through an enabled CanvasGroup that stops raycasts.
-        internal bool RaycastReachable()
+        internal bool RaycastReachable() => GroupsAllow(g => g.blocksRaycasts);
+
+        // Every enabled CanvasGroup from here up (to one with ignoreParentGroups) lets it through.
+        private bool GroupsAllow(System.Func<CanvasGroup, bool> allows)
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
@@ -39,7 +27,7 @@ namespace UnityEngine.UI
                 foreach (var g in t.GetComponents<CanvasGroup>())
                 {
                     if (!g.enabled) continue;
-                    if (!g.blocksRaycasts) return false;
+                    if (!allows(g)) return false;
                     if (g.ignoreParentGroups) stop = true;
                 }
                 if (stop) break;
