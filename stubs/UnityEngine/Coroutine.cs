@@ -64,15 +64,15 @@ namespace UnityEngine
 
         internal void Stop() { m_Done = true; m_Stack.Clear(); }
 
-        internal bool IsDue(bool endOfFrame)
+        internal bool IsDue()
         {
             if (m_Done) return false;
             switch (m_Wait)
             {
-                case Wait.NextFrame: return !endOfFrame && Engine.FrameCount > m_YieldFrame;
-                case Wait.Seconds: return !endOfFrame && Engine.FrameCount > m_YieldFrame && Time.s_Time + 1e-6 >= m_Until;
-                case Wait.Custom: return !endOfFrame && Engine.FrameCount > m_YieldFrame && !m_Custom.keepWaiting;
-                case Wait.Other: return !endOfFrame && m_Other.m_Done;
+                case Wait.NextFrame: return Engine.FrameCount > m_YieldFrame;
+                case Wait.Seconds: return Engine.FrameCount > m_YieldFrame && Time.s_Time + 1e-6 >= m_Until;
+                case Wait.Custom: return Engine.FrameCount > m_YieldFrame && !m_Custom.keepWaiting;
+                case Wait.Other: return m_Other.m_Done;
             }
             return false;
         }

@@ -1,5 +1,5 @@
 // The stand-in's player loop (not a Unity API; Unity engine is not available here): simulated frames, the
-// MonoBehaviour lifecycle, coroutines, deferred Destroy, prefab templates, Quit and Reset (see the team contract).
+// MonoBehaviour lifecycle, coroutines, deferred Destroy, prefab templates, Quit and Reset.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -24,7 +24,6 @@ namespace UnityEngine
         static readonly List<(Object obj, double due)> s_PendingDestroy = new List<(Object, double)>();
         static List<Action> s_NextFrame = new List<Action>();
         static int s_DeadObjects, s_DeadBehaviours, s_DeadTickers;
-        internal static bool s_InEndOfFrame;
 
         // ================= driver =================
         public static void Step()
@@ -60,7 +59,7 @@ namespace UnityEngine
             foreach (var b in behaviours)
                 if (b.m_Update != null && b.m_Started && b.m_EnableCalled && !b.m_Destroyed) Call(b.m_Update);
 
-            RunCoroutines(false);
+            RunCoroutines();
 
             if (s_Tickers.Count > 0)
             {
@@ -78,9 +77,6 @@ namespace UnityEngine
 
             foreach (var b in behaviours)
                 if (b.m_LateUpdate != null && b.m_Started && b.m_EnableCalled && !b.m_Destroyed) Call(b.m_LateUpdate);
-
-            s_InEndOfFrame = true;
-            try { RunCoroutines(true); } finally { s_InEndOfFrame = false; }
 
             ProcessDestroys();
             Input.EndFrame();
@@ -200,12 +196,12 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             if (s_Coroutines.Count == 0) return;
             foreach (var co in s_Coroutines.ToArray())
             {
-                if (!co.IsDue(endOfFrame)) continue;
+                if (!co.IsDue()) continue;
                 co.Advance();
                 if (co.m_Done) co.m_Owner.ForgetCoroutine(co);
             }
