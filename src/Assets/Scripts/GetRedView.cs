@@ -40,6 +40,7 @@ public class GetRedView : MonoBehaviour
             this.gameObject.SetActive(false);
             Clicked();
             DropRedGo = null;
+            OccupancyClickAction = null;
             OnClose();
         });
     }
