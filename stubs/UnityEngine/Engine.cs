@@ -39,21 +39,8 @@ namespace UnityEngine
                 foreach (var a in actions) { try { a(); } catch (Exception e) { LogException(e); } }
             }
 
+            RunPendingStarts();
             var behaviours = s_Behaviours.ToArray();
-            // Start for behaviours that are enabled and have not started yet
-            foreach (var b in behaviours)
-            {
-                if (b.m_Started || !b.m_EnableCalled || b.m_Destroyed) continue;
-                b.m_Started = true;
-                var start = b.Methods.Start;
-                if (start == null) continue;
-                if (typeof(System.Collections.IEnumerator).IsAssignableFrom(start.ReturnType))
-                {
-                    try { b.StartCoroutine((System.Collections.IEnumerator)start.Invoke(b, null)); }
-                    catch (Exception e) { LogException(e); }
-                }
-                else CallMessage(b, start);
-            }
             foreach (var b in behaviours)
                 if (b.m_FixedUpdate != null && b.m_Started && b.m_EnableCalled && !b.m_Destroyed) Call(b.m_FixedUpdate);
             foreach (var b in behaviours)
@@ -81,6 +68,24 @@ namespace UnityEngine
             ProcessDestroys();
             Input.EndFrame();
             Compact();
+        }
+
+        /// <summary>Start for behaviours that are enabled and have not started yet (each frame, and before a click or a drag).</summary>
+        static void RunPendingStarts()
+        {
+            foreach (var b in s_Behaviours.ToArray())
+            {
+                if (b.m_Started || !b.m_EnableCalled || b.m_Destroyed) continue;
+                b.m_Started = true;
+                var start = b.Methods.Start;
+                if (start == null) continue;
+                if (typeof(System.Collections.IEnumerator).IsAssignableFrom(start.ReturnType))
+                {
+                    try { b.StartCoroutine((System.Collections.IEnumerator)start.Invoke(b, null)); }
+                    catch (Exception e) { LogException(e); }
+                }
+                else CallMessage(b, start);
+            }
         }
 
         /// <summary>Step() until that many unscaled seconds have passed.</summary>

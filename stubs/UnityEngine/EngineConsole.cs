@@ -3,7 +3,8 @@
 //   wait S           run S seconds of frames (Engine.Run)
 //   click NAME       invoke onClick of the first Button (hierarchy order) whose GameObject is named NAME, or
 //                    whose hierarchy path ends with NAME when NAME is a path A/B/C ("/A/B" = from a root),
-//                    and that is active in the hierarchy, enabled and interactable. No frame is run.
+//                    and that is active in the hierarchy, enabled and interactable. No frame is run; pending
+//                    Start calls run first (as in Unity, Start runs before input reaches an object), as for drag.
 //   drag NAME NAME2  on the first active object NAME (or its nearest parent with drag handlers; else the topmost
 //                    one standing at NAME's position, as a press there): OnBeginDrag at its own position, OnDrag at NAME2's position, OnEndDrag there. No frame is run.
 //   key CODE         Input.Press(KeyCode.CODE), then ONE frame (Engine.Step) runs, so that the key is seen by
@@ -41,10 +42,12 @@ namespace UnityEngine
                     break;
                 case "click":
                     if (parts.Length < 2) { Say("usage: click NAME"); return; }
+                    RunPendingStarts();
                     Click(Rest(line, 1));
                     break;
                 case "drag":
                     if (parts.Length != 3) { Say("usage: drag NAME NAME2"); return; }
+                    RunPendingStarts();
                     Drag(parts[1], parts[2]);
                     break;
                 case "key":

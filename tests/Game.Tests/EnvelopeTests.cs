@@ -83,6 +83,14 @@ public class EnvelopeTests
         Assert.Equal(2, Count("OccupancyRedItem(Clone)"));
         Assert.Equal(2, Play.Save.redEnvelopeData.redEnvelopeDatas.Count(d => d.exist > 0));
         Assert.Single(placed, i => !SyntheticManager.Instance.IsPosLocked(i));
+        // its view closed unclaimed: a later claim of another envelope leaves it in place
+        var free = Enumerable.Range(0, 12).Where(i => !SyntheticManager.Instance.IsPosLocked(i)).ToArray();
+        Play.Do("click OccupancyRedItem(Clone)", "wait 0.1", "click CloseBtn", "click BuyBtn", "wait 1", "click BuyBtn", "wait 1", $"drag Cell{free[0]} Cell{free[1]}");
+        Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
+        Play.Do("click MultiGetBtn");
+        Assert.True(Until(() => !Claim.gameObject.activeSelf, 3));
+        Play.Do("wait 0.1");
+        Assert.Equal(2, Count("OccupancyRedItem(Clone)"));
     }
 
     [Fact]
@@ -107,9 +115,9 @@ public class EnvelopeTests
         Play.Save.levelIndex = 4;
         Play.Do("wait 11", "click BuyBtn", "wait 1", "click BuyBtn", "wait 1", "drag Cell0 Cell1");
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
-        Play.Do("wait 0.1");
         AssertClaim(3, "500", "MultiGetBtn", "CloseBtn");
-        Play.Do("click CloseBtn");
+        Play.Do("click CloseBtn"); // the view opened in the last frame: its Start runs before the click
+        Assert.False(Claim.gameObject.activeSelf);
         Assert.True(Until(() => Ui.SelectBoxUI.gameObject.activeSelf));
         Play.Do("wait 0.1", "click GiveUpBtn");
         Assert.True(Until(() => Claim.gameObject.activeSelf, 5));
