@@ -39,8 +39,8 @@ namespace UnityEngine
                 foreach (var a in actions) { try { a(); } catch (Exception e) { LogException(e); } }
             }
 
-            RunPendingStarts();
             var behaviours = s_Behaviours.ToArray();
+            RunPendingStarts(behaviours);
             foreach (var b in behaviours)
                 if (b.m_FixedUpdate != null && b.m_Started && b.m_EnableCalled && !b.m_Destroyed) Call(b.m_FixedUpdate);
             foreach (var b in behaviours)
@@ -71,9 +71,9 @@ namespace UnityEngine
         }
 
         /// <summary>Start for behaviours that are enabled and have not started yet (each frame, and before a click or a drag).</summary>
-        static void RunPendingStarts()
+        static void RunPendingStarts(MonoBehaviour[] behaviours)
         {
-            foreach (var b in s_Behaviours.ToArray())
+            foreach (var b in behaviours)
             {
                 if (b.m_Started || !b.m_EnableCalled || b.m_Destroyed) continue;
                 b.m_Started = true;

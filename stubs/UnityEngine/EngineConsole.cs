@@ -42,12 +42,12 @@ namespace UnityEngine
                     break;
                 case "click":
                     if (parts.Length < 2) { Say("usage: click NAME"); return; }
-                    RunPendingStarts();
+                    RunPendingStarts(s_Behaviours.ToArray());
                     Click(Rest(line, 1));
                     break;
                 case "drag":
                     if (parts.Length != 3) { Say("usage: drag NAME NAME2"); return; }
-                    RunPendingStarts();
+                    RunPendingStarts(s_Behaviours.ToArray());
                     Drag(parts[1], parts[2]);
                     break;
                 case "key":

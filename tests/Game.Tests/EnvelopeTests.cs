@@ -89,7 +89,6 @@ public class EnvelopeTests
         Assert.True(Until(() => Claim.gameObject.activeSelf, 3));
         Play.Do("click MultiGetBtn");
         Assert.True(Until(() => !Claim.gameObject.activeSelf, 3));
-        Play.Do("wait 0.1");
         Assert.Equal(2, Count("OccupancyRedItem(Clone)"));
     }
 
