@@ -7,6 +7,7 @@ public class GetSuccessView : MonoBehaviour
     public Text CoinText;
     public int Coin;
     public GameObject Tip;
+    Tween tipTween1, tipTween2;
     private void OnEnable()
     {
         this.GetComponent<Button>().enabled = false;
@@ -17,7 +18,7 @@ public class GetSuccessView : MonoBehaviour
         {
             Tip.SetActive(true);
             GetComponent<Button>().enabled = true;
-            MonoSingleton<UIDGTools>.GetSingleton().DOTweenToUnScaled(0.3f, -1, delegate ()
+            tipTween1 = MonoSingleton<UIDGTools>.GetSingleton().DOTweenToUnScaled(0.3f, -1, delegate ()
             {
                 for (int i = 0; i < Tip.transform.childCount; i++)
                 {
@@ -31,7 +32,7 @@ public class GetSuccessView : MonoBehaviour
                     }
                 }
             });
-            MonoSingleton<UIDGTools>.GetSingleton().DOTweenToUnScaled(0.6f, -1, delegate ()
+            tipTween2 = MonoSingleton<UIDGTools>.GetSingleton().DOTweenToUnScaled(0.6f, -1, delegate ()
             {
                 for (int i = 0; i < Tip.transform.childCount; i++)
                 {
@@ -46,6 +47,12 @@ public class GetSuccessView : MonoBehaviour
                 }
             });
         });
+    }
+
+    private void OnDisable()
+    {
+        tipTween1?.Kill();
+        tipTween2?.Kill();
     }
 
     void Start()

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's static entry points and tween settings (DG.Tweening; DOTween is not available
-// here): DOTween.To and the chainable settings SetLoops / SetUpdate / OnUpdate / OnStepComplete.
+// here): DOTween.To, the chainable settings SetLoops / SetUpdate / OnUpdate / OnStepComplete, and Kill.
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -42,5 +42,11 @@ namespace DG.Tweening
 
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
+    }
+
+    /// <summary>The tween controls (DOTween's TweenExtensions).</summary>
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t) { t.Kill(); }
     }
 }

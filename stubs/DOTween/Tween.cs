@@ -102,7 +102,7 @@ namespace DG.Tweening
             catch (Exception e) { Debug.LogError("DOTween callback failed: " + e); }
         }
 
-        private void Kill()
+        internal void Kill()
         {
             if (!active) return;
             active = false;

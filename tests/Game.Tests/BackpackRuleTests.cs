@@ -95,6 +95,8 @@ public class BackpackRuleTests
         Play.Do("wait 0.1");
         Assert.False(HasBuff("Buff11"));
         Assert.True(HasBuff("Buff13") && HasBuff("Buff10") && HasBuff("Buff04"));
+        float speed = Hero.actorAttribute.baseAttribute.attackSpeed;
+        Assert.Equal(1f / (speed * 1.5f), Hero.attackSpace, 4);
         Play.Do("wait 10");
         Syn.UpGradeSkillToLevel("Weapon", 2);
         Assert.Equal(4, Play.Save.skillDatas.skillDic["Weapon"].level);
@@ -107,6 +109,7 @@ public class BackpackRuleTests
         Assert.Equal(0, Play.Save.skillDatas.skillDic["Weapon"].level);
         Assert.False(HasBuff("Buff13") || HasBuff("Buff10") || HasBuff("Buff04"));
         Assert.Equal(attack, Hero.actorAttribute.calculateAttribute.attack);
+        Assert.Equal(1f / speed, Hero.attackSpace, 4);
     }
 
     [Fact]
@@ -117,11 +120,12 @@ public class BackpackRuleTests
         Play.Do("click AutoItem", "click PropItem", "wait 1", "click HelpBtn", "wait 4");
         Syn.UpGradeSkillToLevelWithUpdatePlayer("Horse", 1);
         Play.Do("wait 1", "quit");
-        float auto = Play.Save.autoSyntheticData.timer;
+        float auto = Play.Save.autoSyntheticData.timer, partner = Play.Save.partnerTimer;
         BackpackTests.Begin(keepSave: true);
         Assert.True(Play.Get<UIManager>().IsAuto);
         Assert.InRange(Play.Save.autoSyntheticData.timer, auto - 8, auto - 6);
         Assert.Equal(10, Syn.partnerTempData.Count);
+        Assert.InRange(Play.Save.partnerTimer, partner - 8, partner - 6);
         Assert.Equal(1, Play.Save.skillDatas.skillDic["Horse"].level);
         Assert.True(HasBuff("Buff12"));
         BackpackTests.Wait(25);

@@ -198,6 +198,12 @@ public class BackpackTests
         Play.Do("wait 5");
         Assert.Equal(AudioType.Audio17, audio.curBgType);
         Assert.Null(Playing(AudioType.Audio12));
+        // a new track cancels the rotation timer of the one it replaces
+        Play.Do("wait 2");
+        audio.PlayBg(AudioType.Audio19);
+        Play.Do("wait 4");
+        Assert.Equal(AudioType.Audio19, audio.curBgType);
+        Assert.NotNull(Playing(AudioType.Audio19));
         Play.Do("click BuyBtn");
         Assert.StartsWith("Audio02", Playing(AudioType.Audio02).audioSource.clip.name);
         Play.Do("wait 1.1");
@@ -293,6 +299,7 @@ public class BackpackTests
         Assert.Equal("第 1 关", ui.MapUI.CharpterText.text);
         Play.Do("click BattleBtn", "wait 0.5");
         Assert.True(ui.BattleUI.gameObject.activeSelf);
+        Assert.Equal(4, ui.BattleUI.BattleItems.Count);
         Play.Do("click BattleUI/Panel/CloseBtn", "click BackBtn", "wait 0.5");
         Assert.False(ui.BattleUI.gameObject.activeSelf);
         Assert.False(ui.MapUI.gameObject.activeSelf);

@@ -178,7 +178,13 @@ public class BattleTests
         Until(() => mm.AliveEnemyCount > 0, 10);
         Assert.Equal(Play.Get<LevelManager>().GetCurrentPausePos().z, Hero.transform.position.z, 0);
         Assert.Equal(6, mm.AliveEnemyCount);
-        Play.Do("wait 4.5");
+        // the fight stops the healing
+        for (int b = Hero.blood, i = 0; i < 60; i++, b = Hero.blood)
+        {
+            Engine.Step();
+            Assert.True(Hero.blood <= b);
+        }
+        Play.Do("wait 2.5");
         Assert.False(ui.VictoryUI.gameObject.activeSelf);
     }
 
@@ -312,7 +318,10 @@ public class BattleTests
     public void Dialogue_VictoryAndFightBubblesFromDataOverHeroOrMonster()
     {
         Play.Start();
-        var seen = WatchBubbles(120);
+        // the first levels' fights end before the fight dialogue's 8 s: the victory stops it
+        Assert.DoesNotContain(WatchBubbles(120), s => s.kind.StartsWith("2/"));
+        StartAtLevel(15, heroLevel: 5);
+        var seen = WatchBubbles(30);
         StartAtLevel(12, heroLevel: 5);
         seen.AddRange(WatchBubbles(30));
         Assert.Equal(new[] { "1/1", "2/1", "2/2" }, seen.Select(s => s.kind).Distinct().OrderBy(k => k));

@@ -50,7 +50,9 @@ public class EnvelopeRuleTests
         Assert.True(Action(150000).IsCanWithdraw());
 
         var view = Play.Get<UIManager>().FundsItem.WithdrawalUI;
-        Play.Do("click FundsItem/WithdrawalBtn", "wait 0.1", "click NoPoint", "click Withdrawal/WithdrawalBtn", "wait 0.1");
+        Play.Do("click FundsItem/WithdrawalBtn", "wait 0.1");
+        Assert.False(view.WithdrawalBtn.enabled);
+        Play.Do("click NoPoint", "click Withdrawal/WithdrawalBtn", "wait 0.1");
         Assert.Equal("withdraw 7", Sdk.Calls.Last(c => c.StartsWith("withdraw ")));
         Assert.Equal("提现成功，10元", Play.Get<UIManager>().TipItem.TipText.text);
         Play.Do("click Withdrawal/WithdrawalBtn", "wait 0.1");

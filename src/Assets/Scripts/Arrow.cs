@@ -44,7 +44,7 @@ public class Arrow : MonoBehaviour
             return;
         }
 
-        timer += (Time.deltaTime * Time.timeScale);
+        timer += Time.deltaTime;
         if (timer >= 5.0f)
         {
             GameObject.Destroy(gameObject);

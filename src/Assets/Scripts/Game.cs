@@ -19,6 +19,9 @@ public class Game : MonoSingleton<Game>
     [HideInInspector]
     public DialogueTempData dialogueTempData;
 
+    [HideInInspector]
+    public Coroutine rebackBloodCoroutine, fightDialogueCoroutine;
+
     private bool unUseOnPlayerCreated;
 
     [Space]

@@ -93,6 +93,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 
         if (clip == null)
         {
+            GameObject.Destroy(go);
             return -1;
         }
         var newClip = GameObject.Instantiate<AudioClip>(clip);
@@ -131,6 +132,10 @@ public class AudioManager : MonoSingleton<AudioManager>
         {
             float time = _go.GetComponent<AudioSource>().clip.length;
             UIDGTools.GetSingleton().DOTweenToUnScaled(time * 5, 0, () => {
+                if (!audioDic.ContainsKey(_guid))
+                {
+                    return;
+                }
                 Stop(_guid);
                 switch (curBgType)
                 {
@@ -192,7 +197,16 @@ public class AudioManager : MonoSingleton<AudioManager>
 
     public void Pause(bool isStopBg)
     {
-        MonoSingleton<DataManager>.Instance.userData.audioData.isMusic = isStopBg;
+        foreach (var _go in audioDic)
+        {
+            if (_go.Value != null && _go.Value.GetComponent<AudioItem>())
+            {
+                if (isStopBg || _go.Value.GetComponent<AudioItem>().AudioType != curBgType)
+                {
+                    _go.Value.GetComponent<AudioSource>().Pause();
+                }
+            }
+        }
     }
     
     public void Continue()
@@ -318,7 +332,7 @@ public class AudioManager : MonoSingleton<AudioManager>
             if (musicTransform.GetComponent<AudioItem>().AudioType == type)
             {
                 musicTransform.GetComponent<AudioSource>().volume = volume;
-                if (type == AudioType.Audio12)
+                if (bgTypeList.Contains(type))
                 {
                     if (isResur == false)
                     {

@@ -158,9 +158,9 @@ public class EffectManager : MonoSingleton<EffectManager>
     {
         if (m_easyPool.ContainsKey(objectPoolType))
         {
-            m_easyPool[objectPoolType].Enqueue(go);
             if (go != null)
             {
+                m_easyPool[objectPoolType].Enqueue(go);
                 go.SetActive(false);
                 go.transform.SetParent(this.transform);
             }
@@ -168,9 +168,9 @@ public class EffectManager : MonoSingleton<EffectManager>
         else
         {
             Queue<GameObject> items = new Queue<GameObject>();
-            items.Enqueue(go);
             if (go != null && this.transform != null)
             {
+                items.Enqueue(go);
                 go.SetActive(false);
                 go.transform.SetParent(this.transform);
             }

@@ -430,9 +430,10 @@ namespace Player_Player01
             {
                 isArrived = true;
                 player.GotoNextState(player.idleState);
-                if (finishedAction != null)
-                    finishedAction.Invoke();
+                UnityAction action = finishedAction;
                 finishedAction = null;
+                if (action != null)
+                    action.Invoke();
                 return;
             }
         }

@@ -10,14 +10,14 @@ public class BasicProcess
 
     public virtual void OnPlayerSucced()
     {
-        MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.RebackBlood());
+        MonoSingleton<Game>.Instance.rebackBloodCoroutine = MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.RebackBlood());
 
         MonoSingleton<UIManager>.GetSingleton().ShowResultView(true, 3f, () =>
          {
              MonoSingleton<RedEnvelopeManager>.Instance.CheckPassLevel(MonoSingleton<LevelManager>.Instance.GetCurrentLevel() - 1);
              MonoSingleton<Game>.Instance.dialogueTempData.ShowSuccessDialogue();
          });
-        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
+        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.fightDialogueCoroutine);
 
         MonoSingleton<Game>.Instance.ToNextLevel();
     }
@@ -34,7 +34,7 @@ public class BasicProcess
             () => { }, 0.5f);
 
         });
-        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
+        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.fightDialogueCoroutine);
 
     }
 
@@ -54,8 +54,9 @@ public class BasicProcess
 
         MonoSingleton<PlayerManager>.Instance.currentPlayer.BehavPattern = BehavPattern.Fight;
         //停止血条恢复        
-        MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.RebackBlood());
+        if (MonoSingleton<Game>.Instance.rebackBloodCoroutine != null)
+            MonoSingleton<Game>.Instance.StopCoroutine(MonoSingleton<Game>.Instance.rebackBloodCoroutine);
 
-        MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
+        MonoSingleton<Game>.Instance.fightDialogueCoroutine = MonoSingleton<Game>.Instance.StartCoroutine(MonoSingleton<Game>.Instance.FightDialogue());
     }
 }

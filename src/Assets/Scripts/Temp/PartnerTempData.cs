@@ -76,7 +76,7 @@ public class PartnerTempData
             return;
         }
         isTimer = true;
-        SpawnPartners();
+        Spawn();
     }
 
     public void SpawnPartners()

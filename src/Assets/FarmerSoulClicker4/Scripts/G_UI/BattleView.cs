@@ -40,7 +40,7 @@ public class BattleView : MonoBehaviour
     {
         for (int i = 0; i < Battles.transform.childCount; i++)
         {
-            Battles.transform.GetChild(i).gameObject.SetActive(false);
+            Battles.transform.GetChild(i).gameObject.SetActive(true);
         }
         TitleText.text = "";
 

@@ -11,10 +11,10 @@ public class UIDGTools : MonoSingleton<UIDGTools>
     /// <summary>
     /// 不受timeScale影响的计时，每次循环结束回调一次，loops为-1时无限循环
     /// </summary>
-    public void DOTweenToUnScaled(float time, int loops, UnityAction each)
+    public Tween DOTweenToUnScaled(float time, int loops, UnityAction each)
     {
         float value = 0;
-        DOTween.To(() => value, x => value = x, 1, time).SetLoops(loops).SetUpdate(true).OnStepComplete(() =>
+        return DOTween.To(() => value, x => value = x, 1, time).SetLoops(loops).SetUpdate(true).OnStepComplete(() =>
         {
             each();
         });

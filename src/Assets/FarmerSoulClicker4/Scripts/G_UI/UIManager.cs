@@ -172,15 +172,15 @@ public class UIManager : MonoSingleton<UIManager>
         Black.transform.SetAsLastSibling();
         Black.DOFade(1, aniTime);
 
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(Mathf.Max(1, aniTime));
         yield return new WaitForSeconds(balckTime);
 
         Black.DOFade(0, aniTime);
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(Mathf.Max(1, aniTime));
         Black.transform.SetAsFirstSibling();
         if (UIBlackEvent != null)
         {
-            UIBlackEvent();
+            onFinishAction?.Invoke();
             UIBlackEvent -= onFinishAction;
         }
     }
@@ -198,21 +198,21 @@ public class UIManager : MonoSingleton<UIManager>
     {
         Black.transform.SetAsLastSibling();
         Black.DOFade(1, aniTime);
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(Mathf.Max(1, aniTime));
 
         if (OnBlackEvent != null)
         {
-            OnBlackEvent();
+            onBlackAction?.Invoke();
             OnBlackEvent -= onBlackAction;
         }
         yield return new WaitForSeconds(timeon);
 
         Black.DOFade(0, aniTime);
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(Mathf.Max(1, aniTime));
         Black.transform.SetAsFirstSibling();
         if (UIBlackEvent != null)
         {
-            UIBlackEvent();
+            onFinishAction?.Invoke();
             UIBlackEvent -= onFinishAction;
         }
         

@@ -66,7 +66,10 @@ public class Monster : Actor
 
     public override void Freeze()
     {
-        StopCoroutine(Flash());
+        if (flashCoroutine != null)
+        {
+            StopCoroutine(flashCoroutine);
+        }
         base.Freeze();
         GotoNextState(frezzState);
     }

@@ -185,14 +185,14 @@ namespace RedEnv
             float yuan = GetYuan();
             foreach (var item in GetList01())
             {
-                if (item.residue > 0 && float.Parse(item.balance) < yuan)
+                if (item.residue > 0 && float.Parse(item.balance) <= yuan)
                 {
                     return true;
                 }
             }
             foreach (var item in GetList02())
             {
-                if (float.Parse(item.balance) < yuan)
+                if (float.Parse(item.balance) <= yuan)
                 {
                     return true;
                 }

@@ -290,7 +290,6 @@ public class WithdrawalView : MonoBehaviour
         else
         {
             //提现失败
-            MonoSingleton<UIManager>.GetSingleton().ShowTip(withdrawal.msg);
             GartaLioCallback.instance.CashPopInBtnFailCli();
         }
         Refrefresh();
@@ -490,6 +489,8 @@ public class WithdrawalView : MonoBehaviour
         {
             SwitchCurrentUnlimitButtonID(curNoItemIndex);
         }
+        if (!IsUnlimitedPage)
+            return;
         if (withdrawAction.isDataReal && configs.Count > 0)
         {
             WithdrawalBtn.GetComponent<Button>().enabled = true;

@@ -10,6 +10,7 @@ namespace Monster_Monster05
             if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f - 0f)
             {
                 monster.GotoNextState(monster.idleState);
+                return;
             }
 
             monster.FaceToTargetRotation(MonoSingleton<PlayerManager>.Instance.currentPlayer.transform.position, 300);

@@ -453,7 +453,7 @@ public class SyntheticManager : MonoSingleton<SyntheticManager>
                 continue;
             }
 
-            skillData.timer -= Time.deltaTime*Time.timeScale;
+            skillData.timer -= Time.deltaTime;
             if (skillData.timer <= 0)
             {
                 skillData.timer = 0;

@@ -84,7 +84,7 @@ public class Actor : State.Entity
     /// </summary>
     public UnityAction deathAfterEvent;
 
-    Coroutine flashCoroutine;
+    protected Coroutine flashCoroutine;
 
     protected override void OnInit()
     {
@@ -282,7 +282,7 @@ public class Actor : State.Entity
         float angel = Vector3.SignedAngle(Vector3.forward, dir, Vector3.up);
         var toRotation = Quaternion.Euler(0, angel, 0);
 
-        transform.rotation = Quaternion.RotateTowards(transform.rotation, toRotation, speed* Time.deltaTime*Time.timeScale);
+        transform.rotation = Quaternion.RotateTowards(transform.rotation, toRotation, speed* Time.deltaTime);
     }
 
     //回血方法

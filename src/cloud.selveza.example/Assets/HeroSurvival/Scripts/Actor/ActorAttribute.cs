@@ -135,7 +135,7 @@ public class ActorAttribute
         {
             if (actor && actor.animator)
             {
-                actor.attackSpace = 1f / (baseAttribute.attackSpeed<=0? 0.00001f:baseAttribute.attackSpeed);
+                actor.attackSpace = 1f / (calculateAttribute.attackSpeed<=0? 0.00001f:calculateAttribute.attackSpeed);
                 float newSpeed = 1f;
                 if (actor.attackSpace >= actor.attackClipTime)
                 {

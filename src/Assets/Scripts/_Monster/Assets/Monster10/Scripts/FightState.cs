@@ -15,6 +15,9 @@ namespace Monster_Monster10 {
             if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f) {
                 monster.GotoNextState(monster.idleState);
             }
+            if (!PlayerManager.Instance.currentPlayer) {
+                return;
+            }
             monster.FaceToTargetRotation(PlayerManager.Instance.currentPlayer.transform.position, 300);
         }
 
