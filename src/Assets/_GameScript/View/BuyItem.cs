@@ -30,7 +30,7 @@ public class BuyItem : MonoBehaviour
     public void UpdateSlider(float countTimer)
     {
         NumSlider.value = countTimer;
-        if (MonoSingleton<SyntheticManager>.GetSingleton().GetCurrencyGetCount() == 20)
+        if (MonoSingleton<SyntheticManager>.GetSingleton().GetCurrencyGetCount() == MaxNum)
         {
             NumSlider.value = 1;
         }
@@ -52,7 +52,7 @@ public class BuyItem : MonoBehaviour
     {
         ResidualNumText.text = MonoSingleton<SyntheticManager>.GetSingleton().GetCurrencyGetCount().ToString();
         MaxNumText.text = "/" + MaxNum;
-        if (MonoSingleton<SyntheticManager>.GetSingleton().GetCurrencyGetCount() == 20)
+        if (MonoSingleton<SyntheticManager>.GetSingleton().GetCurrencyGetCount() == MaxNum)
         {
             UpdateSlider(1);
         }
