@@ -112,7 +112,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         {
             return;
         }
-        if (!!propsLevelObj)
+        if (propsLevelObj)
         {
             return;
         }
@@ -131,7 +131,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         CheckPassedPropsLevel(MonoSingleton<LevelManager>.Instance.GetCurrentLevel());
         Destroy(propsLevelObj);
         var txPrefab = Resources.Load<GameObject>("Effects/Prefabs/WPtx_shiqu");
-        if (!!txPrefab)
+        if (txPrefab)
         {
             var obj = GameObject.Instantiate(txPrefab, propsLevelObj.transform.position, txPrefab.transform.rotation);
             Destroy(obj, 2f);
@@ -265,7 +265,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
             {
                 isShow = false;
                 dropTimer = 0;
-                if (!!dropRedEn)
+                if (dropRedEn)
                 {
                     Destroy(dropRedEn);
                 }
@@ -346,7 +346,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         {
             return;
         }
-        var value = GartaLioCallback.instance.GetRedPacketRewardConfig(6);
+        var value = GartaLioCallback.instance.GetRedPacketRewardConfigJson((int)REWARD_ID.REWARD_ID_LEVEL);
         if (string.IsNullOrEmpty(value) || value == "null")
         {
             return;
@@ -369,7 +369,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         {
             return;
         }
-        if(!!bigLevelObj)
+        if(bigLevelObj)
         {
             return;
         }
@@ -383,13 +383,13 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         {
             return;
         }
-        var luckAction = new RedEnv.BigLevelRedEnveAction();
-        UIManager.GetSingleton().ShowRedPacketGetActionBase(luckAction);
+        var bigLevelAction = new RedEnv.BigLevelRedEnveAction();
+        UIManager.GetSingleton().ShowRedPacketGetActionBase(bigLevelAction);
         
         Destroy(bigLevelObj);
         
         var txPrefab = Resources.Load<GameObject>("Effects/Prefabs/WPtx_shiqu");
-        if(!!txPrefab)
+        if(txPrefab)
         {
             var obj = GameObject.Instantiate(txPrefab, bigLevelObj.transform.position, txPrefab.transform.rotation);
             Destroy(obj, 2f);
@@ -412,16 +412,16 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
 
     public void CheckGetSynRedEnvlope()
     {
-        var value = GartaLioCallback.instance.GetRedPacketRewardConfig(3);
+        var value = GartaLioCallback.instance.GetRedPacketRewardConfigJson(3);
         if(string.IsNullOrEmpty(value)||value=="null")
         {
             return;
         }
         Debug.LogError("弹出合成红包");
         Debug.LogError("合成红包Json字符串：" + value);
-        var luckAction = new RedEnv.SynRedEnveAction(value);
+        var synAction = new RedEnv.SynRedEnveAction(value);
         
-        UIManager.GetSingleton().ShowRedPacketGetActionBase((RedEnv.RedEnveActionBase)luckAction);
+        UIManager.GetSingleton().ShowRedPacketGetActionBase(synAction);
     }
 
     #endregion
@@ -431,7 +431,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
     float placedTime;
     float placedTimer;
     //确保只执行一次的时间
-    float pPpacedTimer=0;
+    float placedCheckTimer=0;
     //不需要每帧执行，只需要每0.5秒执行一次即可
     void PlacedUpdate()
     {
@@ -442,12 +442,12 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         }
         else
         {
-            if(pPpacedTimer<=0.5f)
+            if(placedCheckTimer<=0.5f)
             {
-                pPpacedTimer+= Time.deltaTime;
+                placedCheckTimer+= Time.deltaTime;
                 return;
             }
-            pPpacedTimer = 0;
+            placedCheckTimer = 0;
             placedTime = GartaLioCallback.instance.getFloatRewardCD();
 
             var (success, index) = CreatedPlacedRedEn();
@@ -484,11 +484,11 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         }
         SyntheticManager.Instance.Lock(posIndex);
 
-        var list1 = MonoSingleton<DataManager>.Instance.userData.redEnvelopeData.redEnvelopeDatas.FindAll(x=> x.exist <= 0);
+        var freeDatas = MonoSingleton<DataManager>.Instance.userData.redEnvelopeData.redEnvelopeDatas.FindAll(x=> x.exist <= 0);
         Data.PlacedRedEnData placedRedEnData;
-        if (list1.Count > 0)
+        if (freeDatas.Count > 0)
         {
-            placedRedEnData = list1[0];
+            placedRedEnData = freeDatas[0];
         }
         else
         {
@@ -544,7 +544,7 @@ public class RedEnvelopeManager:MonoSingleton<RedEnvelopeManager>
         }
         else
         {
-            config = GartaLioCallback.instance.GetRedPacketRewardConfig(4);
+            config = GartaLioCallback.instance.GetRedPacketRewardConfigJson((int)REWARD_ID.REWARD_ID_FLOAT);
             if (config != "null" && !string.IsNullOrEmpty(config))
             {
                 placedRedpacketConfigDic.Add(index, config);

@@ -299,11 +299,11 @@ public class GartaLioCallback : MonoBehaviour
     /// <param name="jsonData">json参数，格式如：{"key":"value"}</param>
     public void onEvent(string eventId, string jsonData)
     {
-        TTT TT = new TTT()
+        EventSource eventSource = new EventSource()
         {
             source = jsonData
         };
-        androidJavaClass_GartaLio.CallStatic("onEvent", eventId, JsonUtility.ToJson(TT));
+        androidJavaClass_GartaLio.CallStatic("onEvent", eventId, JsonUtility.ToJson(eventSource));
     }
 
     /// <summary>
@@ -345,9 +345,9 @@ public class GartaLioCallback : MonoBehaviour
         AdNoDo = noDo;
         ADConfig config = new ADConfig()
         {
-            ad_id = ((int)id).ToString(),  //广告ID
+            ad_id = id.ToString(),  //广告ID
             ad_type = "reward_video",   //广告类型，全屏：interaction ;激励视频： reward_video
-            ad_source = ((int)id).ToString()       //广告场景值
+            ad_source = id.ToString()       //广告场景值
         };
         string data = JsonUtility.ToJson(config);
         androidJavaClass_AD.CallStatic("showAd", data);
@@ -409,7 +409,7 @@ public class GartaLioCallback : MonoBehaviour
         return JsonConvert.DeserializeObject<GetRedPacket>(androidJavaClass_BusiSdk.CallStatic<string>("getRedPacketRewardConfig", sourceId));
     }
 
-    public string GetRedPacketRewardConfig(int sourceId)
+    public string GetRedPacketRewardConfigJson(int sourceId)
     {
         return androidJavaClass_BusiSdk.CallStatic<string>("getRedPacketRewardConfig", sourceId);
     }
@@ -493,9 +493,8 @@ public class GartaLioCallback : MonoBehaviour
         m_newWithdraw = NetWork.NetWorks<NewWithdraw>
             (() =>
             {
-                string jsonData = returnValue;
-                Debug.LogError($"提现配置接口=>{jsonData}");
-                return jsonData;
+                Debug.LogError($"提现配置接口=>{returnValue}");
+                return returnValue;
             });
         return m_newWithdraw;
     }
@@ -523,12 +522,12 @@ public class GartaLioCallback : MonoBehaviour
     /// <summary>
     /// 提现记录
     /// </summary>
-    /// <param name="maxId">页数--从0开始</param>
+    /// <param name="page">页数--从0开始</param>
     /// <param name="withdrawalCallBackDo">提现回调结果</param>
-    public void getWithdrawRecord(int maxId, UnityAction<WithdrawalCallBack> withdrawalCallBackDo = null)
+    public void getWithdrawRecord(int page, UnityAction<WithdrawalCallBack> withdrawalCallBackDo = null)
     {
         this.withdrawalCallBackDo = withdrawalCallBackDo;
-        androidJavaClass_BusiSdk.CallStatic("getWithdrawRecord", maxId);
+        androidJavaClass_BusiSdk.CallStatic("getWithdrawRecord", page);
     }
     #endregion
 
@@ -829,7 +828,7 @@ public class GartaLioCallback : MonoBehaviour
     }
 
     [Serializable]
-    public struct TTT
+    public struct EventSource
     {
         [SerializeField]
         public string source;

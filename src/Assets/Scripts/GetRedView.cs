@@ -61,21 +61,21 @@ public class GetRedView : MonoBehaviour
         }
     }
 
-    public void SetDirectGet(int index)
+    public void SetDirectGet(int showType)
     {
-        if (index==1)
+        if (showType==1)
         {
             DirectGetBtn.gameObject.SetActive(false);
             MultiGetBtn.gameObject.SetActive(true);
             DirectBtn.gameObject.SetActive(false);
         }
-        if (index == 2)
+        if (showType == 2)
         {
             DirectGetBtn.gameObject.SetActive(false);
             MultiGetBtn.gameObject.SetActive(false);  
             DirectBtn.gameObject.SetActive(true);
         }
-        if (index == 3)
+        if (showType == 3)
         {
             DirectGetBtn.gameObject.SetActive(true);
             MultiGetBtn.gameObject.SetActive(true);

@@ -118,7 +118,7 @@ namespace RedEnv
                 MonoSingleton<DebuggerUIManager>.Instance.DebugLog("提现记录：" + withdrawalCallBack);
             });
         }
-        private List<WithdrawConfigs> GetWithdrawConfigsByIdWithSorted(int type)
+        private List<WithdrawConfigs> GetWithdrawConfigsByTypeWithSorted(int type)
         {
             var list = newWithdraw.withdrawConfigs.FindAll(x => x.type == type);
             list.Sort(new WithdrawConfigsCompare());
@@ -135,23 +135,23 @@ namespace RedEnv
         /// 01类红包
         /// </summary>
         /// <returns></returns>
-        public List<WithdrawConfigs> GetList01()
+        public List<WithdrawConfigs> GetNewPlayerConfigs()
         {
-            return GetWithdrawConfigsByIdWithSorted(1);
+            return GetWithdrawConfigsByTypeWithSorted(1);
         }
         /// <summary>
         /// 获取02类红包
         /// </summary>
         /// <returns></returns>
-        public List<WithdrawConfigs> GetList02()
+        public List<WithdrawConfigs> GetUnlimitedConfigs()
         {
-            return GetWithdrawConfigsByIdWithSorted(2);
+            return GetWithdrawConfigsByTypeWithSorted(2);
         }
 
         public void SetNewPlayerWithdrawID()
         {
             withdrawId = -100000;
-            foreach (var item in GetWithdrawConfigsByIdWithSorted(1))
+            foreach (var item in GetWithdrawConfigsByTypeWithSorted(1))
             {
                 if (item.residue != 0)
                 {
@@ -183,14 +183,14 @@ namespace RedEnv
         public bool IsCanWithdraw()
         {
             float yuan = GetYuan();
-            foreach (var item in GetList01())
+            foreach (var item in GetNewPlayerConfigs())
             {
                 if (item.residue > 0 && float.Parse(item.balance) <= yuan)
                 {
                     return true;
                 }
             }
-            foreach (var item in GetList02())
+            foreach (var item in GetUnlimitedConfigs())
             {
                 if (float.Parse(item.balance) <= yuan)
                 {

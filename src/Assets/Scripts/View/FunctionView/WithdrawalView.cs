@@ -230,7 +230,7 @@ public class WithdrawalView : MonoBehaviour
         NoPoint.transform.GetChild(0).GetComponent<Text>().color = new Color(0.97f, 0.85f, 0.6f, 1);
         NewPoint.transform.GetChild(0).GetComponent<Text>().color = new Color(1, 1, 1, 1);
 
-        SetFjWithButtonShow(true);
+        SetWithdrawalFuShow(true);
 
         RefreshButtons();
     }
@@ -251,7 +251,7 @@ public class WithdrawalView : MonoBehaviour
         NoPoint.GetComponent<Image>().sprite = Resources.Load<Sprite>("UISprite/Withdrawal/Opt_true");
         NoPoint.transform.GetChild(0).GetComponent<Text>().color = new Color(1, 1, 1, 1);
         //返利示意文字是显示还是隐藏
-        SetFjWithButtonShow(false);
+        SetWithdrawalFuShow(false);
 
         RefreshUnlimitButtons();
 
@@ -328,7 +328,7 @@ public class WithdrawalView : MonoBehaviour
         }
     }
     //切换界面显示文字显示
-    private void SetFjWithButtonShow(bool isShow)
+    private void SetWithdrawalFuShow(bool isShow)
     {
         WithdrawalFu.gameObject.SetActive(isShow);
         if (isShow)
@@ -346,7 +346,7 @@ public class WithdrawalView : MonoBehaviour
     //刷新按钮
     private void RefreshButtons()
     {
-        List<WithdrawConfigs> configs = this.withdrawAction.GetList01();
+        List<WithdrawConfigs> configs = this.withdrawAction.GetNewPlayerConfigs();
         this.withdrawAction.SetNewPlayerWithdrawID();
         for (int i = 0; i < NewWithdrawalList.Count; i++)
         {
@@ -414,7 +414,7 @@ public class WithdrawalView : MonoBehaviour
     //切换选中效果
     public void SelectNewButton(int index)
     {
-        List<WithdrawConfigs> configs = withdrawAction.GetList01();
+        List<WithdrawConfigs> configs = withdrawAction.GetNewPlayerConfigs();
         curNewItemIndex = index;
         for (int i = 0; i < configs.Count; i++)
         {
@@ -457,7 +457,7 @@ public class WithdrawalView : MonoBehaviour
     private void RefreshUnlimitButtons()
     {
 
-        List<WithdrawConfigs> configs = withdrawAction.GetList02();
+        List<WithdrawConfigs> configs = withdrawAction.GetUnlimitedConfigs();
         for (int i = 0; i < NoWithdrawalList.Count; i++)
         {
             NoWithdrawalList[i].gameObject.SetActive(false);

@@ -7,7 +7,7 @@ namespace RedEnv
     {
         public DropRedEnveAction()
         {
-            packet = GartaLioCallback.instance.getRedPacketRewardConfig(7);
+            packet = GartaLioCallback.instance.getRedPacketRewardConfig((int)REWARD_ID.REWARD_ID_AIRDROP);
             setPointID = "4";
             isSetPoint = true;
         }

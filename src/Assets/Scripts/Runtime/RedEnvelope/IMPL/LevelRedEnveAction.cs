@@ -6,7 +6,7 @@ namespace RedEnv
     {
         public LevelRedEnveAction()
         {
-            packet = GartaLioCallback.instance.getRedPacketRewardConfig(6);
+            packet = GartaLioCallback.instance.getRedPacketRewardConfig((int)REWARD_ID.REWARD_ID_LEVEL);
         }
 
         public LevelRedEnveAction(string configStr)

@@ -6,7 +6,7 @@ namespace RedEnv
     {
         public LimitRedEnveAction()
         {
-            packet = GartaLioCallback.instance.getRedPacketRewardConfig(8);
+            packet = GartaLioCallback.instance.getRedPacketRewardConfig((int)REWARD_ID.REWARD_ID_CD);
             setPointID = "5";
             isSetPoint = true;
         }
