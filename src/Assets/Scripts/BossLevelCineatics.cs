@@ -33,13 +33,13 @@ public class BossLevelCineatics : MonoBehaviour
     {
         MonoSingleton<PlayerManager>.Instance.currentPlayer.GotoTargetPos(playerAnchor.position, () =>
          {
-             MonoSingleton<Game>.Instance.StartCoroutine(Timer(finishedAction));
+             MonoSingleton<Game>.Instance.StartCoroutine(IEStartAnim00(finishedAction));
          });
     }
 
     private DialogueItemDatas dialogueItemDatas;
 
-    private IEnumerator Timer(UnityAction finishedAction)
+    private IEnumerator IEStartAnim00(UnityAction finishedAction)
     {
 
         dialogueItemDatas = Resources.Load<DialogueItemDatas>("Data/DialogueItemDatas");
@@ -50,14 +50,14 @@ public class BossLevelCineatics : MonoBehaviour
 
         Vector3 originalPos = Camera.main.transform.position;
         Quaternion originalRot = Camera.main.transform.rotation;
-        float flager = 0;
+        float progress = 0;
 
-        while (flager != 1.0f)
+        while (progress != 1.0f)
         {
             yield return null;
-            flager = Mathf.MoveTowards(flager, 1.0f, Time.deltaTime);
-            Camera.main.transform.position = Vector3.Lerp(originalPos, cameraAnchor.position, flager);
-            Camera.main.transform.rotation = Quaternion.Lerp(originalRot, cameraAnchor.rotation, flager);
+            progress = Mathf.MoveTowards(progress, 1.0f, Time.deltaTime);
+            Camera.main.transform.position = Vector3.Lerp(originalPos, cameraAnchor.position, progress);
+            Camera.main.transform.rotation = Quaternion.Lerp(originalRot, cameraAnchor.rotation, progress);
         }
 
         ///董卓对话
@@ -109,14 +109,14 @@ public class BossLevelCineatics : MonoBehaviour
 
         yield return new WaitForSeconds(3);
 
-        flager = 0;
+        progress = 0;
 
-        while (flager != 1.0f)
+        while (progress != 1.0f)
         {
             yield return null;
-            flager = Mathf.MoveTowards(flager, 1.0f, Time.deltaTime);
-            Camera.main.transform.position = Vector3.Lerp(cameraAnchor.position, originalPos, flager);
-            Camera.main.transform.rotation = Quaternion.Lerp(cameraAnchor.rotation, originalRot, flager);
+            progress = Mathf.MoveTowards(progress, 1.0f, Time.deltaTime);
+            Camera.main.transform.position = Vector3.Lerp(cameraAnchor.position, originalPos, progress);
+            Camera.main.transform.rotation = Quaternion.Lerp(cameraAnchor.rotation, originalRot, progress);
         }
 
         Camera.main.GetComponent<CameraController>().enabled = true;
@@ -140,14 +140,14 @@ public class BossLevelCineatics : MonoBehaviour
 
         Vector3 originalPos = Camera.main.transform.position;
         Quaternion originalRot = Camera.main.transform.rotation;
-        float flager = 0;
+        float progress = 0;
 
-        while (flager != 1.0f)
+        while (progress != 1.0f)
         {
             yield return null;
-            flager = Mathf.MoveTowards(flager, 1.0f, Time.deltaTime);
-            Camera.main.transform.position = Vector3.Lerp(originalPos, cameraAnchor02.position, flager);
-            Camera.main.transform.rotation = Quaternion.Lerp(originalRot, cameraAnchor02.rotation, flager);
+            progress = Mathf.MoveTowards(progress, 1.0f, Time.deltaTime);
+            Camera.main.transform.position = Vector3.Lerp(originalPos, cameraAnchor02.position, progress);
+            Camera.main.transform.rotation = Quaternion.Lerp(originalRot, cameraAnchor02.rotation, progress);
         }
 
 
@@ -164,14 +164,14 @@ public class BossLevelCineatics : MonoBehaviour
             animaObj00.transform.rotation = Quaternion.RotateTowards(animaObj00.rotation, endAnchor.rotation, Time.deltaTime * 200);
         }
 
-        flager = 0;
+        progress = 0;
 
-        while (flager != 1.0f)
+        while (progress != 1.0f)
         {
             yield return null;
-            flager = Mathf.MoveTowards(flager, 1.0f, Time.deltaTime);
-            Camera.main.transform.position = Vector3.Lerp(cameraAnchor02.position, originalPos, flager);
-            Camera.main.transform.rotation = Quaternion.Lerp(cameraAnchor02.rotation, originalRot, flager);
+            progress = Mathf.MoveTowards(progress, 1.0f, Time.deltaTime);
+            Camera.main.transform.position = Vector3.Lerp(cameraAnchor02.position, originalPos, progress);
+            Camera.main.transform.rotation = Quaternion.Lerp(cameraAnchor02.rotation, originalRot, progress);
         }
 
         Camera.main.GetComponent<CameraController>().enabled = true;

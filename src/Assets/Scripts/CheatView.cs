@@ -37,7 +37,7 @@ public class CheatView : MonoBehaviour
                 return;
             }
             MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
-            BuyByIndex(5);
+            BuyByLevel(5);
         });
         
 
@@ -49,7 +49,7 @@ public class CheatView : MonoBehaviour
                 return;
             }
             MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
-            BuyByIndex(5);
+            BuyByLevel(5);
         });
         BuyFour.onClick.AddListener(delegate
         {
@@ -59,7 +59,7 @@ public class CheatView : MonoBehaviour
                 return;
             }
             MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
-            BuyByIndex(4);
+            BuyByLevel(4);
         });
         BuyThree.onClick.AddListener(delegate
         {
@@ -69,7 +69,7 @@ public class CheatView : MonoBehaviour
                 return;
             }
             MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
-            BuyByIndex(3);
+            BuyByLevel(3);
         });
         BuyTwo.onClick.AddListener(delegate
         {
@@ -79,7 +79,7 @@ public class CheatView : MonoBehaviour
                 return;
             }
             MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
-            BuyByIndex(2);
+            BuyByLevel(2);
         });
      
 
@@ -170,7 +170,7 @@ public class CheatView : MonoBehaviour
         });
     }
 
-    IEnumerator IEAutoBuy(int index)
+    IEnumerator IEAutoBuy(int level)
     {
         BuyGroups.SetActive(false);
         Mask.SetActive(true);
@@ -181,7 +181,7 @@ public class CheatView : MonoBehaviour
 
         MonoSingleton<UIManager>.GetSingleton().m_BuyItem.SynShowData();
 
-        if (MonoSingleton<SyntheticManager>.GetSingleton().GetOneCurrencyWithLevel(index))
+        if (MonoSingleton<SyntheticManager>.GetSingleton().GetOneCurrencyWithLevel(level))
             for (int i = 0; i < MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridList.Count; i++)
             {
                 if (MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridDic[
@@ -190,7 +190,7 @@ public class CheatView : MonoBehaviour
                 {
                     MonoSingleton<AudioManager>.GetSingleton().Play(AudioType.Audio02, false);
                     CurrencyItem currencyItem =
-                        MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.GetCurrencyPre(index);
+                        MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.GetCurrencyPre(level);
                     StartCoroutine(MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.IEDoBagAni(currencyItem,
                         MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridList[i].transform.position));
                     currencyItem.transform.position = MonoSingleton<UIManager>.GetSingleton().m_BuyItem.BagPos
@@ -204,12 +204,12 @@ public class CheatView : MonoBehaviour
             }
 
         yield return new WaitForSeconds(0.2f);
-        StartCoroutine(IEAutoBuy(index));
+        StartCoroutine(IEAutoBuy(level));
     }
 
-    private void BuyByIndex(int index)
+    private void BuyByLevel(int level)
     {
-        if (MonoSingleton<SyntheticManager>.GetSingleton().GetOneCurrencyWithLevel(index))
+        if (MonoSingleton<SyntheticManager>.GetSingleton().GetOneCurrencyWithLevel(level))
             for (int i = 0; i < MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridList.Count; i++)
             {
                 if (MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridDic[
@@ -218,7 +218,7 @@ public class CheatView : MonoBehaviour
                 {
                     MonoSingleton<AudioManager>.GetSingleton().Play(AudioType.Audio02, false);
                     CurrencyItem currencyItem =
-                        MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.GetCurrencyPre(index);
+                        MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.GetCurrencyPre(level);
                     StartCoroutine(MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.IEDoBagAni(currencyItem,
                         MonoSingleton<UIManager>.GetSingleton().m_LatticeItem.m_GridList[i].transform.position));
                     currencyItem.transform.position = MonoSingleton<UIManager>.GetSingleton().m_BuyItem.BagPos

@@ -42,8 +42,7 @@ public class DebuggerUIManager : MonoSingleton<DebuggerUIManager>
 
     public void ShowCoints()
     {
-        int coint = MonoSingleton<RedEnvelopeManager>.Instance.GetCoint();
-        DebugLog("当前红包币数量为：" + coint);
+        DebugLog("当前红包币数量为：" + MonoSingleton<RedEnvelopeManager>.Instance.GetCoint());
     }
     
     /// <summary>
@@ -57,7 +56,7 @@ public class DebuggerUIManager : MonoSingleton<DebuggerUIManager>
         }
         GaranteeCount();
         GameObject go = Instantiate(strPrefab);
-        go.gameObject.SetActive(true);
+        go.SetActive(true);
         go.transform.parent = this.contentObj.transform;
         this.strs.Add(go);
         go.GetComponent<Text>().text = DateTime.Now + "|  " + content;

@@ -161,19 +161,19 @@ public class UIManager : MonoSingleton<UIManager>
     public static event UnityAction UIBlackEvent;
     public static event UnityAction OnBlackEvent;
     //显示黑屏
-    public void ShowBlackScreen(float balckTime, UnityAction onFinishAction,float aniTime = 1)
+    public void ShowBlackScreen(float blackTime, UnityAction onFinishAction,float aniTime = 1)
     {
         UIBlackEvent += onFinishAction;
-        StartCoroutine(IEBlackScreen(balckTime, onFinishAction, aniTime));
+        StartCoroutine(IEBlackScreen(blackTime, onFinishAction, aniTime));
     }
 
-    private System.Collections.IEnumerator IEBlackScreen(float balckTime, UnityAction onFinishAction, float aniTime = 1)
+    private System.Collections.IEnumerator IEBlackScreen(float blackTime, UnityAction onFinishAction, float aniTime = 1)
     {
         Black.transform.SetAsLastSibling();
         Black.DOFade(1, aniTime);
 
         yield return new WaitForSeconds(Mathf.Max(1, aniTime));
-        yield return new WaitForSeconds(balckTime);
+        yield return new WaitForSeconds(blackTime);
 
         Black.DOFade(0, aniTime);
         yield return new WaitForSeconds(Mathf.Max(1, aniTime));
@@ -186,15 +186,15 @@ public class UIManager : MonoSingleton<UIManager>
     }
 
     //事件重载， onBlackAction是当所有ui变黑后要做的事情
-    public void ShowBlackScreen(float timeon, UnityAction onBlackAction, UnityAction onFinishAction, float aniTime = 1)
+    public void ShowBlackScreen(float blackTime, UnityAction onBlackAction, UnityAction onFinishAction, float aniTime = 1)
     {
         UIBlackEvent += onFinishAction;
         OnBlackEvent += onBlackAction;
-        StartCoroutine(IEBlackScreen(timeon, onBlackAction, onFinishAction, aniTime));
+        StartCoroutine(IEBlackScreen(blackTime, onBlackAction, onFinishAction, aniTime));
     }
 
 
-    private System.Collections.IEnumerator IEBlackScreen(float timeon, UnityAction onBlackAction, UnityAction onFinishAction, float aniTime = 1)
+    private System.Collections.IEnumerator IEBlackScreen(float blackTime, UnityAction onBlackAction, UnityAction onFinishAction, float aniTime = 1)
     {
         Black.transform.SetAsLastSibling();
         Black.DOFade(1, aniTime);
@@ -205,7 +205,7 @@ public class UIManager : MonoSingleton<UIManager>
             onBlackAction?.Invoke();
             OnBlackEvent -= onBlackAction;
         }
-        yield return new WaitForSeconds(timeon);
+        yield return new WaitForSeconds(blackTime);
 
         Black.DOFade(0, aniTime);
         yield return new WaitForSeconds(Mathf.Max(1, aniTime));
@@ -232,14 +232,14 @@ public class UIManager : MonoSingleton<UIManager>
             str = "Monster";
         }
 
-        HPItem information = Instantiate(Resources.Load<GameObject>("UIPrefab/HP_" + str), MonoSingleton<UIManager>.GetSingleton().HPGroup).GetComponent<HPItem>();
+        HPItem hpItem = Instantiate(Resources.Load<GameObject>("UIPrefab/HP_" + str), MonoSingleton<UIManager>.GetSingleton().HPGroup).GetComponent<HPItem>();
 
-        if (information != null)
+        if (hpItem != null)
         {
-            information.BeInstall(actor);
+            hpItem.SetActor(actor);
         }
 
-        return information;
+        return hpItem;
     }
 
     public void ShowResultView(bool isVictory,float time, UnityAction onFinishAction)
@@ -392,14 +392,14 @@ public class UIManager : MonoSingleton<UIManager>
                 if (currency.BelongTo != i && currency1 != null && currency.CurrencyLevel == currency1.CurrencyLevel)
                 {
                     var info = SyntheticManager.GetSingleton().SynthticCurrencyWithInfo(currency.BelongTo, i);
-                    if (info.Item1)
+                    if (info.isValid)
                     {
                         m_LatticeItem.m_Currencies.Remove(currency);
                         m_LatticeItem.m_Currencies.Remove(currency1);
 
                         m_LatticeItem.SetGridDic(currency.BelongTo, null);
 
-                        if (info.Item2)
+                        if (info.getBox)
                         {
                             m_LatticeItem.m_GridLockDic[i] = true;
                             SyntheticManager.GetSingleton().Lock(i);
@@ -412,14 +412,14 @@ public class UIManager : MonoSingleton<UIManager>
                             MonoSingleton<UIDGTools>.GetSingleton().DoMoveUpAndFade(go, 200, 0.5f, 1.5f);
                             currency1.gameObject.SetActive(false);
                             currency.gameObject.SetActive(false);
-                            if (info.Item2)
+                            if (info.getBox)
                             {
                                 RectTransform tr = m_LatticeItem.GetBoxIconPre().GetComponent<RectTransform>();
-                                tr.GetComponent<RectTransform>().anchoredPosition = m_LatticeItem.m_GridList[i].GetComponent<RectTransform>().anchoredPosition - new Vector2(0, 50);
+                                tr.anchoredPosition = m_LatticeItem.m_GridList[i].GetComponent<RectTransform>().anchoredPosition - new Vector2(0, 50);
                                 m_LatticeItem.m_GridTempDic[m_LatticeItem.m_GridList[i]] = null;
                                 m_LatticeItem.UpdateGridLevel();
                                 tr.gameObject.SetActive(true);
-                                tr.GetComponent<BoxItem>().equipStr = info.Item3;
+                                tr.GetComponent<BoxItem>().equipStr = info.equipStr;
                                 tr.GetComponent<BoxItem>().index = i;
 
                                 tr.GetComponent<BoxItem>().isSet = true;

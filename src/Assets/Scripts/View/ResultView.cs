@@ -26,8 +26,7 @@ public class ResultView : MonoBehaviour
     {
         for (var i = 0; i < 10; i++)
         {
-            var tempSprite = Resources.Load<Sprite>("UISprite/Failure/" + i.ToString());
-            NumSprites.Add(tempSprite);
+            NumSprites.Add(Resources.Load<Sprite>("UISprite/Failure/" + i.ToString()));
         }
 
         if (RebirthBtn != null) //复活

@@ -29,7 +29,7 @@ public class AutoSyntheticTempData
             isTimer = false;
             Close();
         }
-        SetSavor();
+        SetSave();
     }
 
     //开启自动合成倒计时
@@ -73,7 +73,7 @@ public class AutoSyntheticTempData
         MonoSingleton<UIManager>.GetSingleton().m_AutoItem.SetAutoSwitch(false);
     }
 
-    private void SetSavor()
+    private void SetSave()
     {
         MonoSingleton<DataManager>.Instance.userData.autoSyntheticData.time = autoSynTime;
         MonoSingleton<DataManager>.Instance.userData.autoSyntheticData.timer = autoSynTimer;

@@ -9,7 +9,7 @@ public class HPItem : MonoBehaviour
     public List<GameObject> m_Shows = new List<GameObject>();
     public bool m_IsMonster = false;
 
-    private Slider m_HPValue;
+    private Slider m_HPSlider;
 
     public Text m_HPText;
 
@@ -18,18 +18,18 @@ public class HPItem : MonoBehaviour
     private float m_LastValue;
 
     private float m_lasttime;
-    private bool m_Times = false;
+    private bool m_IsTimedShow = false;
     private float m_showTime = 0f;
 
     private bool isDoTemp = false;
 
     private void OnEnable()
     {
-        m_HPValue = GetComponent<Slider>();
-        m_LastValue = m_HPValue.value;
+        m_HPSlider = GetComponent<Slider>();
+        m_LastValue = m_HPSlider.value;
     }
 
-    public void BeInstall(Actor m_actor)
+    public void SetActor(Actor m_actor)
     {
         m_Actor = m_actor;
     }
@@ -52,7 +52,7 @@ public class HPItem : MonoBehaviour
         Show(true);
         m_showTime = time;
         m_lasttime = Time.time;
-        m_Times = true;
+        m_IsTimedShow = true;
     }
     
     private void LateUpdate()
@@ -70,10 +70,10 @@ public class HPItem : MonoBehaviour
         }
         
         
-        if (m_Times && Time.time - m_lasttime > m_showTime)
+        if (m_IsTimedShow && Time.time - m_lasttime > m_showTime)
         {
             Show(false);
-            m_Times = false;
+            m_IsTimedShow = false;
         }
     }
     
@@ -81,11 +81,11 @@ public class HPItem : MonoBehaviour
      * 同步数据
      */
     private void SynShowData() {
-            m_HPValue.value = m_Actor.blood / (float)m_Actor.actorAttribute.calculateAttribute.blood;
+            m_HPSlider.value = m_Actor.blood / (float)m_Actor.actorAttribute.calculateAttribute.blood;
             m_HPText.text = m_Actor.blood.ToString();
             if (!isDoTemp) {
                 isDoTemp = true;
-                m_LastValue = m_HPValue.value;
+                m_LastValue = m_HPSlider.value;
                 StartCoroutine(IEDoTempValue());
             }
         

@@ -65,9 +65,9 @@ public class LatticeItem : MonoBehaviour
         ExperiencePre = Resources.Load<GameObject>("UIPrefab/ExpIcon");
 
         for (int i = 0; i < m_GridList.Count; i++) {
-            int temp = MonoSingleton<SyntheticManager>.GetSingleton().GetCurrency(i);
-            if (temp != 0) {
-                CurrencyItem item = GetCurrencyPre(temp);
+            int level = MonoSingleton<SyntheticManager>.GetSingleton().GetCurrency(i);
+            if (level != 0) {
+                CurrencyItem item = GetCurrencyPre(level);
                 //位置放置在父物体框里
                 item.transform.position = m_GridList[i].transform.position;
                 //记录显示格子的物品
@@ -142,15 +142,15 @@ public class LatticeItem : MonoBehaviour
         }
     }
 
-    public IEnumerator IEDoBagAni(CurrencyItem go, Vector3 pos)
+    public IEnumerator IEDoBagAni(CurrencyItem item, Vector3 pos)
     {
         MonoSingleton<UIManager>.GetSingleton().m_BuyItem.DoBagAni(1);
         //酒桶飞出去
-        go.transform.DOMove(pos, 0.5f);
+        item.transform.DOMove(pos, 0.5f);
         yield return new WaitForSeconds(0.5f);
         UpdateGridLevel();
         MonoSingleton<UIManager>.GetSingleton().m_BuyItem.DoBagAni(0);
-        go.transform.SetParent(Currencies);
+        item.transform.SetParent(Currencies);
     }
 
     /// <summary>
