@@ -32,7 +32,7 @@ public class MonsterManager:MonoSingleton<MonsterManager>
         var levelCopy = (LevelMonsterDatas.LevelData)levelMonsterDatas.levelDatas[levelindex].Clone();
         
         levelCopy.monsterDatas.Sort();
-        var occ = 0;
+        var anchorIndex = 0;
         foreach(var md in levelCopy.monsterDatas)
         {
             var lineCount = md.monsterCount / 9;
@@ -47,10 +47,10 @@ public class MonsterManager:MonoSingleton<MonsterManager>
                 {
                     currentMonsterCount = md.monsterCount % 9;
                 }
-                MathTools.GetLineGridWithCenterPoints(block.monsterAnchor[occ].centerAnchor.position, Vector3.right, currentMonsterCount * 2, currentMonsterCount, (x) => {
-                    var m = SpawnMonster(md.monsterId, x, Quaternion.Euler(0, 180, 0));
+                MathTools.GetLineGridWithCenterPoints(block.monsterAnchor[anchorIndex].centerAnchor.position, Vector3.right, currentMonsterCount * 2, currentMonsterCount, (x) => {
+                    SpawnMonster(md.monsterId, x, Quaternion.Euler(0, 180, 0));
                 });
-                occ++;
+                anchorIndex++;
             }
         }
        

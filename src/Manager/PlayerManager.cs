@@ -19,7 +19,7 @@ public class PlayerManager:MonoSingleton<PlayerManager>
         SyntheticManager.Instance.UpdateDealPlayer(currentPlayer);
         
         Game.Instance.OnPlayerCreated();
-        if (!!hpUI)
+        if (hpUI)
         {
             Destroy(hpUI);
         }
@@ -86,7 +86,7 @@ public class PlayerManager:MonoSingleton<PlayerManager>
     //清除玩家
     public void Clear()
     {
-        if (!!currentPlayer)
+        if (currentPlayer)
         {
             Destroy(currentPlayer.gameObject);
         }

@@ -43,9 +43,9 @@ public class Block : MonoBehaviour
 
     public Vector3 GetNextBlockPos(Block nextBlock)
     {
-        Vector3 item1Pos = anchor01.position;
-        Vector3 modulePos = nextBlock.transform.position - nextBlock.anchor00.position;
+        Vector3 pos = anchor01.position;
+        Vector3 offset = nextBlock.transform.position - nextBlock.anchor00.position;
 
-        return item1Pos + modulePos;
+        return pos + offset;
     }
 }

@@ -13,8 +13,8 @@ namespace Buffs
         float timer;
         public override void OnEnter()
         {
-            float moveValue = buffSystem.actor.actorAttribute.baseAttribute.attackSpeed * 0.5f;
-            attackSpeedKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.AttackSpeed, moveValue);
+            float attackSpeedAddition = buffSystem.actor.actorAttribute.baseAttribute.attackSpeed * 0.5f;
+            attackSpeedKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.AttackSpeed, attackSpeedAddition);
             buffSystem.actor.bodyMeshs[0].SetActive(false);
             buffSystem.actor.bodyMeshs[1].SetActive(true);
             buffSystem.actor.bodyMeshs[2].SetActive(false);

@@ -7,8 +7,8 @@ namespace Buffs
         long attackKey;
         public override void OnEnter()
         {
-            int moveValue = (int)(buffSystem.actor.actorAttribute.calculateAttribute.attack * 0.1f);
-            attackKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Attack, moveValue);
+            int attackAddition = (int)(buffSystem.actor.actorAttribute.calculateAttribute.attack * 0.1f);
+            attackKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Attack, attackAddition);
         }
 
         public override void OnExit()

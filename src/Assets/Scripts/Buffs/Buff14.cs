@@ -9,8 +9,8 @@ namespace Buffs
         long critKey;
         public override void OnEnter()
         {
-            int moveValue = (int)(buffSystem.actor.actorAttribute.calculateAttribute.attack * 0.1f);
-            attackKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Attack, moveValue);
+            int attackAddition = (int)(buffSystem.actor.actorAttribute.calculateAttribute.attack * 0.1f);
+            attackKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Attack, attackAddition);
 
             buffSystem.actor.attackActorEvent += AddBloodAction;
             dodgeKey = buffSystem.actor.actorAttribute.AddAttr(AttrType.Dodge, 0.1f);

@@ -33,14 +33,13 @@ public class BeHitNumManager : MonoSingleton<BeHitNumManager>
         }
         foreach (var item in Chs)
         {
-            Sprite _spr = ShowNumSprite(item, isCrit);
-            spriteList.Add(_spr);
+            spriteList.Add(LoadNumSprite(item, isCrit));
         }
 
         GameObject _go = GetBeHitNumItem();
 
-        int hasChild = _go.transform.GetChild(0).childCount;
-        for (int i = 0; i < hasChild; ++i)
+        int childCount = _go.transform.GetChild(0).childCount;
+        for (int i = 0; i < childCount; ++i)
         {
             _go.transform.GetChild(0).GetChild(i).gameObject.SetActive(false);
         }
@@ -48,18 +47,18 @@ public class BeHitNumManager : MonoSingleton<BeHitNumManager>
         int childNum = 1;
         _go.transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = spriteList[0];
         childNum += 1;
-        GameObject goCild = _go.transform.GetChild(0).GetChild(0).gameObject;
+        GameObject firstDigit = _go.transform.GetChild(0).GetChild(0).gameObject;
         for (int i = 1; i < spriteList.Count; ++i)
         {
             GameObject go = null;
-            if (hasChild >= childNum)
+            if (childCount >= childNum)
             {
                 go = _go.transform.GetChild(0).GetChild(childNum - 1).gameObject;
                 childNum += 1;
             }
             else
             {
-                go = Instantiate(goCild, _go.transform.GetChild(0));
+                go = Instantiate(firstDigit, _go.transform.GetChild(0));
             }
             go.GetComponent<Image>().sprite = spriteList[i];
         }
@@ -123,8 +122,8 @@ public class BeHitNumManager : MonoSingleton<BeHitNumManager>
         go.transform.DOLocalRotate(new Vector3(30, -45, 0), 0.025f);
         yield return new WaitForSeconds(0.5f);
 
-        var _fade = go.GetComponent<CanvasGroup>().DOFade(0, durTime);
-        var _scale = go.transform.DOScale(0.01f, 0.5f);
+        go.GetComponent<CanvasGroup>().DOFade(0, durTime);
+        go.transform.DOScale(0.01f, 0.5f);
         if (actor != null)
         {
             if (actor.GetComponent<Player>() != null)
@@ -143,7 +142,7 @@ public class BeHitNumManager : MonoSingleton<BeHitNumManager>
         go.gameObject.SetActive(false);
     }
 
-    Sprite ShowNumSprite(char ch, bool isCrit)
+    Sprite LoadNumSprite(char ch, bool isCrit)
     {
         string loadStr = "UISprite/BeHitNum/Normal/";
         if (isCrit)

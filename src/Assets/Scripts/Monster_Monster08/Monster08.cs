@@ -61,10 +61,10 @@ namespace Monster_Monster08 {
 
         protected override void Attack() {
             ResetAttackStates();
-            var g = Instantiate(arrowPrefab, arrowAnchor.position,arrowAnchor.rotation);
-            g.GetComponent<Arrow>().SetTarget(PlayerManager.Instance.currentPlayer.transform);
-            g.GetComponent<Arrow>().attacker = new GeneralAttacker();
-            g.GetComponent<Arrow>().attacker.InitFromActor(this);
+            var tmpArrow = Instantiate(arrowPrefab, arrowAnchor.position,arrowAnchor.rotation);
+            tmpArrow.GetComponent<Arrow>().SetTarget(PlayerManager.Instance.currentPlayer.transform);
+            tmpArrow.GetComponent<Arrow>().attacker = new GeneralAttacker();
+            tmpArrow.GetComponent<Arrow>().attacker.InitFromActor(this);
         }
 
         void OnDestroy() {

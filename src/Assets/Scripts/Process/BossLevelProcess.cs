@@ -37,17 +37,17 @@ public class BossLevelProcess : BasicProcess
 
         if (!animated)
         {
-            levelCineatics.StartAnim00(Action00);
+            levelCineatics.StartAnim00(StartBossFight);
 
             animated = true;
         }
         else
         {
-            Action00();
+            StartBossFight();
         }
     }
 
-    private void Action00()
+    private void StartBossFight()
     {
         MonoSingleton<MonsterManager>.Instance.SpawnMonsters(MonoSingleton<LevelManager>.Instance.GetCurrenBlock());
 

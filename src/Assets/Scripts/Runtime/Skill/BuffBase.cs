@@ -2,34 +2,34 @@ using UnityEngine;
 
 public abstract class BuffBase
 {
-    /// <unity_summary>
+    /// <summary>
     /// 唯一键
-    /// </unity_summary>
+    /// </summary>
     public long key;
-    /// <unity_summary>
+    /// <summary>
     /// BuffSystem所在的buffsystem
-    /// </unity_summary>
+    /// </summary>
     public BuffSystem buffSystem;
 
-    /// <unity_summary>
+    /// <summary>
     /// 是否只进入一次，当下次进入时，由下次进入处理，避免出现Buff重复进入的问题
     /// 如果当前没有进入，但被移除，必须取消进入
-    /// </unity_summary>
+    /// </summary>
     private bool isUse;
 
     public string buffID;
 
-    /// <unity_summary>
+    /// <summary>
     /// 生成唯一键
-    /// </unity_summary>
+    /// </summary>
     public BuffBase()
     {
         key = MathTools.GuidToLongID();
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// Buff被添加后执行(能执行Enter)
-    /// </unity_summary>
+    /// </summary>
     protected bool isEnabled = true;
 
     public void Enter()
@@ -47,9 +47,9 @@ public abstract class BuffBase
         OnUpdate();
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// Buff周期退出
-    /// </unity_summary>
+    /// </summary>
     public void Exit()
     {
         if (!isUse)
@@ -61,10 +61,10 @@ public abstract class BuffBase
         OnExit();
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 在进入Buff系统里自我修改，通常情况可表示互斥操作
     /// return：是否进行添加
-    /// </unity_summary>
+    /// </summary>
     public virtual bool DealBuffSystem()
     {
         return true;

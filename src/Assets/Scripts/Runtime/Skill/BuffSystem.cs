@@ -2,17 +2,17 @@ using System.Collections.Generic;
 
 public class BuffSystem
 {
-    private Dictionary<long, BuffBase> keyValues = new Dictionary<long, BuffBase>();
+    private Dictionary<long, BuffBase> buffs = new Dictionary<long, BuffBase>();
 
     private List<long> removedBuffPool = new List<long>();
-    /// <unity_summary>
+    /// <summary>
     /// 所属角色
-    /// </unity_summary>
+    /// </summary>
     public Actor actor;
 
     public void OnUpdate()
     {
-        foreach (var buff in keyValues.Values)
+        foreach (var buff in buffs.Values)
         {
             if (removedBuffPool.Exists(x => x == buff.key))   // 如果移除池中存在则跳过
             {
@@ -24,9 +24,9 @@ public class BuffSystem
         UpdateBuffRemovedPool();
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 添加Buff
-    /// </unity_summary>
+    /// </summary>
     /// <param name="buff">Buff缓冲</param>
     public long AddBuff(BuffBase buff)
     {
@@ -37,43 +37,43 @@ public class BuffSystem
         {
             return 0;
         }
-        keyValues.Add(buff.key, buff);
+        buffs.Add(buff.key, buff);
         buff.Enter();
 
         return buff.key;
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 移除Buff
-    /// </unity_summary>
+    /// </summary>
     /// <param name="key">唯一键</param>
     public void RemoveBuff(long key)
     {
-        if (!keyValues.ContainsKey(key))
+        if (!buffs.ContainsKey(key))
         {
             return;
         }
-        keyValues[key].Exit();
+        buffs[key].Exit();
         removedBuffPool.Add(key);
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 立即移除Buff
-    /// </unity_summary>
+    /// </summary>
     /// <param name="key">唯一键</param>
     public void RemoveBuffImmediately(long key)
     {
-        if (!keyValues.ContainsKey(key))
+        if (!buffs.ContainsKey(key))
         {
             return;
         }
-        keyValues[key].Exit();
-        keyValues.Remove(key);
+        buffs[key].Exit();
+        buffs.Remove(key);
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 更新Buff移除列表
-    /// </unity_summary>
+    /// </summary>
     private void UpdateBuffRemovedPool()
     {
         if (removedBuffPool.Count == 0)
@@ -81,23 +81,23 @@ public class BuffSystem
             return;
         }
 
-        foreach (var guid in removedBuffPool)
+        foreach (var key in removedBuffPool)
         {
-            keyValues.Remove(guid);
+            buffs.Remove(key);
         }
         removedBuffPool = new List<long>();
     }
 
     public delegate bool DealBuff(BuffBase buff);
 
-    /// <unity_summary>
+    /// <summary>
     /// 查找符合委托的Buff，并以List返回
-    /// </unity_summary>
+    /// </summary>
     /// <param name="dealBuff">方法委托</param>
     public List<BuffBase> FindBuffs(DealBuff dealBuff)
     {
         var list = new List<BuffBase>();
-        foreach (var buff in keyValues.Values)
+        foreach (var buff in buffs.Values)
         {
             if (dealBuff(buff))
             {
@@ -109,7 +109,7 @@ public class BuffSystem
 
     public BuffBase Find(DealBuff dealBuff)
     {
-        foreach (var buff in keyValues.Values)
+        foreach (var buff in buffs.Values)
         {
             if (dealBuff(buff))
             {

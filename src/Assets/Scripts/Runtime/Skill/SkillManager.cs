@@ -17,9 +17,9 @@ public static class SkillManager
         return 0;
     }
 
-    /// <unity_summary>
+    /// <summary>
     /// 创建对象
-    /// </unity_summary>
+    /// </summary>
     public static T CreateObj<T>(string className) where T : class
     {
         Type type = Type.GetType(className);

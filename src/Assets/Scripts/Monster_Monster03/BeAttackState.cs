@@ -1,13 +1,13 @@
 using UnityEngine;
 
-namespace Monster_Monster05
+namespace Monster_Monster03
 {
     public class BeAttackState : State.AiState
     {
-        public Monster05 monster;
+        public Monster03 monster;
         public void onDoIt(State.Entity ent)
         {
-            if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.99f - 0f)
+            if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.99f)
             {
                 monster.GotoNextState(monster.idleState);
             }

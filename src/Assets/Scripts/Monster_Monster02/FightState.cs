@@ -1,16 +1,15 @@
 using UnityEngine;
 
-namespace Monster_Monster06
+namespace Monster_Monster02
 {
     public class FightState : State.AiState
     {
-        public Monster06 monster;
+        public Monster02 monster;
         public void onDoIt(State.Entity ent)
         {
-            if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f - 0f)
+            if (monster.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.95f)
             {
                 monster.GotoNextState(monster.idleState);
-                return;
             }
 
             monster.FaceToTargetRotation(MonoSingleton<PlayerManager>.Instance.currentPlayer.transform.position, 300);
