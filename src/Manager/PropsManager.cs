@@ -64,16 +64,16 @@ public class PropsManager : MonoSingleton<PropsManager>
         }
         else if(id == "01")//01道具：武器升至5阶
         {
-            var tag = false;
+            var canUpgrade = false;
             foreach(var eKey in DataManager.equipKeys)
             {
                 if(MonoSingleton<SyntheticManager>.Instance.GetSkillLevel(eKey)<5)
                 {
-                    tag = true;
+                    canUpgrade = true;
                     break;
                 }
             }
-            if(tag)
+            if(canUpgrade)
             {
                 foreach(var eKey in DataManager.equipKeys)
                 {

@@ -192,42 +192,42 @@ public class SyntheticManager : MonoSingleton<SyntheticManager>
     /// <returns></returns>
     public (bool isValid,bool getBox, string equipStr,int) SynthticCurrencyWithInfo(int currencyPackIndex00, int currencyPackIndex01)
     {
-        bool re = false;
-        bool isUpgrad = false;
-        string upKeyRe = "";
+        bool isValid = false;
+        bool getBox = false;
+        string equipStr = "";
         if (currencyPackIndex00 == currencyPackIndex01)
         {
-            return (re, isUpgrad, upKeyRe, 0);
+            return (isValid, getBox, equipStr, 0);
         }
 
         if (!DataManager.Instance.userData.currencyData.currencyDic.ContainsKey(currencyPackIndex00))
         {
-            return (re, isUpgrad, upKeyRe, 0);
+            return (isValid, getBox, equipStr, 0);
         }
         if (!DataManager.Instance.userData.currencyData.currencyDic.ContainsKey(currencyPackIndex01))
         {
-            return (re, isUpgrad, upKeyRe, 0);
+            return (isValid, getBox, equipStr, 0);
         }
 
         if (DataManager.Instance.userData.currencyData.currencyDic[currencyPackIndex00]!= DataManager.Instance.userData.currencyData.currencyDic[currencyPackIndex01])
         {
-            return (re, isUpgrad, upKeyRe, 0);
+            return (isValid, getBox, equipStr, 0);
         }
 
         if (DataManager.Instance.userData.currencyData.currencyDic[currencyPackIndex01] < 5)
         {
-            re = true;
+            isValid = true;
             DataManager.Instance.userData.currencyData.currencyDic[currencyPackIndex01] += 1;
             DataManager.Instance.userData.currencyData.currencyDic.Remove(currencyPackIndex00);
         }
         else
         {
-            re = true;
+            isValid = true;
             DataManager.Instance.userData.currencyData.currencyDic.Remove(currencyPackIndex00);
             DataManager.Instance.userData.currencyData.currencyDic.Remove(currencyPackIndex01);
 
-            upKeyRe = UpgradRandomEquip();
-            isUpgrad = true;
+            equipStr = UpgradRandomEquip();
+            getBox = true;
         }
 
         PlayerManager.Instance.AddExp(staticDatas.synExpAddtion);
@@ -235,8 +235,8 @@ public class SyntheticManager : MonoSingleton<SyntheticManager>
         DataManager.Instance.Save();
 
 
-        re = true;
-        return (re,isUpgrad, upKeyRe,staticDatas.synExpAddtion);
+        isValid = true;
+        return (isValid,getBox, equipStr,staticDatas.synExpAddtion);
     }
 
 

@@ -60,24 +60,24 @@ public class EffectManager : MonoSingleton<EffectManager>
 
     GameObject CreatEffect(string _objectPoolType)
     {
-        GameObject go1 = null;
+        GameObject prefab = null;
         for (int i = 0; i < m_EffectPrefabable.m_EffectData.Count; i++)
         {
             if (m_EffectPrefabable.m_EffectData[i].m_EffectType == _objectPoolType)
             {
-                go1 = m_EffectPrefabable.m_EffectData[i].m_EffectPorject;
+                prefab = m_EffectPrefabable.m_EffectData[i].m_EffectPorject;
                 break;
             }
         }
 
-        GameObject gos = null;
-        if (go1 != null)
+        GameObject effect = null;
+        if (prefab != null)
         {
-            gos = Instantiate(go1, new Vector3(9999, 9999, 999), Quaternion.identity);
-            gos.SetActive(false);
+            effect = Instantiate(prefab, new Vector3(9999, 9999, 999), Quaternion.identity);
+            effect.SetActive(false);
         }
 
-        return gos;
+        return effect;
     }
 
     public GameObject GetEffect(string objectPoolType, Transform parent, Vector3 localScale, Vector3 localEulerAngles, Vector3 localPosition)

@@ -88,8 +88,6 @@ public class PartnerTempData
 
     private void Spawn()
     {
-        GameObject partner = Resources.Load<GameObject>("Partners/Partner00");
-
         Vector3 playerPos = Vector3.zero;
 
         if ((MonoSingleton<PlayerManager>.Instance.currentPlayer != null))

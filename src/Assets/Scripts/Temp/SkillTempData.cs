@@ -21,7 +21,7 @@ public class HorseSkillTempData : SkillTempData
 }
 public class SkillTempData
 {
-    protected Dictionary<int, long> keyValues = new Dictionary<int, long>();
+    protected Dictionary<int, long> buffKeys = new Dictionary<int, long>();
 
     public List<SyntheticData.Skill> skillLevels = new List<SyntheticData.Skill>();
 
@@ -34,7 +34,7 @@ public class SkillTempData
 
     public void UpdateDo(Player player)
     {
-        keyValues = new Dictionary<int, long>();
+        buffKeys = new Dictionary<int, long>();
 
         var skillData = MonoSingleton<DataManager>.Instance.userData.skillDatas.skillDic[key];
 
@@ -66,12 +66,12 @@ public class SkillTempData
         int currentLevel = 0;
         foreach (var skill in skillLevels)
         {
-            var deal = player.buffSystem.Find((x) =>
+            var buff = player.buffSystem.Find((x) =>
             {
                 return x.buffID == skill.buffId;
             });
 
-            if (deal != null && skill.level > currentLevel)
+            if (buff != null && skill.level > currentLevel)
             {
                 currentLevel = skill.level;
             }
@@ -101,42 +101,42 @@ public class SkillTempData
             return;
         }
 
-        foreach (var id in keyValues.Values)
+        foreach (var id in buffKeys.Values)
         {
             player.buffSystem.RemoveBuff(id);
         }
-        keyValues = new Dictionary<int, long>();
+        buffKeys = new Dictionary<int, long>();
     }
 
     protected virtual void AddSkill(Player player, int level)
     {
         SyntheticData.Skill skill = skillLevels.Find(x => x.level == level);
-        long key = SkillManager.AddBuff(skill.buffId, player);
-        keyValues.Add(skill.level, key);
+        long buffKey = SkillManager.AddBuff(skill.buffId, player);
+        buffKeys.Add(skill.level, buffKey);
     }
 
     protected bool IsActorSkillArrivedMaxLevel(Actor actor)
     {
         var skill = skillLevels.Find(x => x.level == 5);
 
-        var deal = actor.buffSystem.Find((x) =>
+        var buff = actor.buffSystem.Find((x) =>
         {
             return x.buffID == skill.buffId;
         });
 
-        return deal != null;
+        return buff != null;
     }
 
     protected bool IsActorSkillLevelActive(Actor actor)
     {
-        var deal = actor.buffSystem.Find((x) =>
+        var buff = actor.buffSystem.Find((x) =>
         {
             var skill = skillLevels.Find(y => y.buffId == x.buffID);
 
             return skill != null;
         });
 
-        return deal != null;
+        return buff != null;
     }
 
     private int GetCurrentLevel(Player player)
@@ -144,12 +144,12 @@ public class SkillTempData
         int currentLevel = 0;
         foreach (var skill in skillLevels)
         {
-            var deal = player.buffSystem.Find((x) =>
+            var buff = player.buffSystem.Find((x) =>
             {
                 return x.buffID == skill.buffId;
             });
 
-            if (deal != null && skill.level > currentLevel)
+            if (buff != null && skill.level > currentLevel)
             {
                 currentLevel = skill.level;
             }
@@ -172,10 +172,10 @@ public class WeaponSkillTempData : SkillTempData
     {
         base.AddSkill(player, level);
 
-        CompareLevel01WithLevel04(level, player);
+        RemoveLevel01BuffAtLevel04(level, player);
     }
 
-    private void CompareLevel01WithLevel04(int level, Player player)
+    private void RemoveLevel01BuffAtLevel04(int level, Player player)
     {
 
         if (level != 4)
@@ -183,11 +183,11 @@ public class WeaponSkillTempData : SkillTempData
             return;
         }
 
-        long beRemovedLevel01BuffId = keyValues[1];
+        long level01BuffKey = buffKeys[1];
 
-        keyValues.Remove(1);
+        buffKeys.Remove(1);
 
-        player.buffSystem.RemoveBuff(beRemovedLevel01BuffId);
+        player.buffSystem.RemoveBuff(level01BuffKey);
     }
 
 }
